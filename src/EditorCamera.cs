@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class EditorCamera : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Awake()
+    {
+        if (GameManager.GetInstance() != null)
+        {
+            DestroyImmediate(gameObject);
+        }
+    }
+
+    void Start()
+    {
+
+    }
+}
