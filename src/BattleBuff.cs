@@ -197,7 +197,7 @@ public class BattleBuff  {
             case BuffType.MORETARGER:
             case BuffType.STUNPER:
             case BuffType.ATTLOSEHP:
-                return true;
+                return false;
             case BuffType.ATTDOWN:
             case BuffType.DEFDOWN:
             case BuffType.DEF2DOWN:
@@ -207,7 +207,7 @@ public class BattleBuff  {
             case BuffType.POISON:
             case BuffType.MISS:
             case BuffType.STUN:
-                return false;
+                return true;
         }
         return false;
     }

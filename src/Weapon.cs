@@ -360,7 +360,7 @@ public class Weapon : MonoBehaviour
 
     private void Attack()
     {
-        MonoBehaviour battleManager = BattleManager.GetInstance();
+        BattleManager battleManager = BattleManager.GetInstance();
         switch (type)
         {
             case WeaponType.BOW:
@@ -423,7 +423,7 @@ public class Weapon : MonoBehaviour
     public void Dispose()
     {
         canMove = false;
-        MonoBehaviour battleManager = BattleManager.GetInstance();
+        BattleManager battleManager = BattleManager.GetInstance();
         (battleManager as BattleManager).weaponlist.Remove(this);
 
       if (type == WeaponType.BOW || type == WeaponType.BOW2)

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using FairyGUI;
+using UnityEngine;
+
+/// <summary>
+/// 战斗结算界面的基类：显示奖励，确定按钮结束战斗、卸载场景、回主界面
+/// </summary>
+public class BattleResultPanel : GPanel
+{
+    public override void Init(GComponent c)
+    {
+        base.Init(c);
+        GObject okBtn = gcom.GetChild("okBtn");
+        okBtn.onClick.Add(Close);
+        List<TVBtnG> btns = new List<TVBtnG>();
+        btns.Add(UIManager.GetInstance().AddTvBtnG(okBtn));
+        SetControl(btns, 1, okBtn);
+    }
+
+    /// <summary>
+    /// 奖励格子放进list
+    /// </summary>
+    protected void ShowRewards(List<Reward> rewardlist)
+    {
+        GComponent listcom = gcom.GetChild("list").asCom;
+        for (int i = 0; i < rewardlist.Count; i++)
+        {
+            GComponent itemcom = UIPackage.CreateObject("Lib", "RewardItem").asCom;
+            listcom.AddChild(itemcom);
+            itemcom.SetPosition(i * 120, 0, 0);
+            RewardItem item = new RewardItem();
+            item.Init(itemcom);
+            item.Refresh(rewardlist[i], 2);
+        }
+    }
+
+    private void Close()
+    {
+        Dispose();
+        Time.timeScale = 1;
+        BattleManager.GetInstance().EndBattle();
+        LoadingPanel.GetInstance().UnloadScene(() =>
+        {
+            MainMenu.GetInstance().Show(true);
+        });
+    }
+}

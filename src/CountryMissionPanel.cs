@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using FairyGUI;
+using UnityEngine;
+
+/// <summary>
+/// 国家任务：存档里每个任务一个MissionIcon，点一个可接的任务就派武将出发
+/// </summary>
+public class CountryMissionPanel : GPanel
+{
+    private static CountryMissionPanel instance;
+    public static CountryMissionPanel GetInstance()
+    {
+        if (instance == null)
+        {
+            instance = new CountryMissionPanel();
+        }
+        return instance;
+    }
+
+    public List<MissionIcon> iconlist = new List<MissionIcon>();
+
+    public override void Show(bool show)
+    {
+        if (show)
+        {
+            Open("main", "CountryMissionPanel");
+        }
+        else
+        {
+            Dispose();
+        }
+    }
+
+    public override void Init(GComponent c)
+    {
+        base.Init(c);
+        iconlist.Clear();
+        GComponent listcom = gcom.GetChild("list").asCom;
+        List<TVBtnG> btns = new List<TVBtnG>();
+        List<CountryMissionSave> missions = GameManager.savedata.countrymissionlist;
+        for (int i = 0; i < missions.Count; i++)
+        {
+            GComponent iconcom = UIPackage.CreateObject("main", "MissionIcon").asCom;
+            listcom.AddChild(iconcom);
+            iconcom.SetPosition(i * 380, 0, 0);
+            MissionIcon icon = new MissionIcon();
+            icon.tvIndex = i + 1;
+            icon.Init(iconcom);
+            icon.Refresh(missions[i]);
+            icon.onclick = () => OnClickMission(icon);
+            iconlist.Add(icon);
+            btns.Add(icon.tvbtn);
+        }
+        GObject backBtn = gcom.GetChild("backBtn");
+        backBtn.onClick.Add(() => Show(false));
+        SetControl(btns, btns.Count, backBtn);
+    }
+
+    //可接的任务：按阵营和战力挑出空闲的武将派出去
+    void OnClickMission(MissionIcon icon)
+    {
+        CountryMissionSave save = icon.save;
+        if (save.state == 1)
+        {
+            UIManager.GetInstance().Notice("任务进行中", 1);
+            return;
+        }
+        if (save.state != 0)
+        {
+            UIManager.GetInstance().Notice(save.state == 2 ? "任务已完成" : "任务失败", 1);
+            return;
+        }
+        CountryMissionInfo info = save.GetInfo();
+        List<HeroSave> herolist = new List<HeroSave>(GameManager.savedata.herolist);
+        herolist.Sort(new HeroComparerMissionSend(info.heroCamp));
+        List<int> sendlist = new List<int>();
+        for (int i = 0; i < herolist.Count && sendlist.Count < info.heroCount; i++)
+        {
+            if (!GameManager.savedata.IsOnCountryMission(herolist[i].id) && !GameManager.savedata.IsOnTrain(herolist[i].id))
+            {
+                sendlist.Add(herolist[i].id);
+            }
+        }
+        if (sendlist.Count < info.heroCount)
+        {
+            NoticePanel.GetInstance().Refresh("空闲的武将不够" + info.heroCount + "个！", false);
+            return;
+        }
+        save.heroIdList = sendlist;
+        save.beginTime = DateTime.Now;
+        save.state = 1;
+        GameManager.savedata.saveCountryMission(save);
+        AudioManager.GetInstance().PlaySound("ui/z_jz_chuzheng");
+        icon.Refresh(save);
+        Debug.Log("国家任务出发：" + info.name);
+    }
+}

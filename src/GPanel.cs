@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using FairyGUI;
+using UnityEngine;
+
+/// <summary>
+/// 一个界面(单例Panel)的基类：打开时建组件加到GRoot，它的一组按钮接收遥控器按键，关掉时按键交回原来的界面
+/// </summary>
+public class GPanel : GPanelBase
+{
+    //这个界面的遥控器控制
+    public ControlUITVG control;
+
+    /// <summary>
+    /// 建组件、Init、加到GRoot；有按钮控制时由它接收按键。已经打开着的先关掉重开
+    /// </summary>
+    protected void Open(string package, string name)
+    {
+        if (transform != null)
+        {
+            Dispose();
+        }
+        GComponent c = UIPackage.CreateObject(package, name).asCom;
+        Init(c);
+        GRoot.inst.AddChild(c);
+        if (control != null)
+        {
+            UIControlG.GetInstance().changeTopUI(gameObject);
+        }
+    }
+
+    /// <summary>
+    /// 给界面加遥控器控制：按钮按每行xcount个排成格子，返回键按backBtn
+    /// </summary>
+    protected void SetControl(List<TVBtnG> btns, int xcount, GObject backBtn)
+    {
+        control = gameObject.AddComponent<ControlUITVG>();
+        if (backBtn != null)
+        {
+            control.backBtn = UIManager.GetInstance().AddTvBtnG(backBtn);
+        }
+        control.refreshButtonsTable(btns, btns.Count, xcount, 0, 0, 0);
+    }
+
+    public override void Dispose()
+    {
+        //接收按键的是这个界面(或它里面的一组按钮)时，关掉后按键交回原来的界面
+        ControlUITVG from = null;
+        bool hadKeys = false;
+        ControlUITVG now = UIControlG.NowShowControlUITV;
+        if (control != null && now != null)
+        {
+            for (Transform t = now.transform; t != null; t = t.parent)
+            {
+                if (t == transform)
+                {
+                    hadKeys = true;
+                    from = control.fromUI;
+                }
+            }
+        }
+        base.Dispose();
+        control = null;
+        if (!hadKeys)
+        {
+            return;
+        }
+        //原来的界面已经关了就回主界面
+        if (from == null && MainMenu.GetInstance().control != null)
+        {
+            from = MainMenu.GetInstance().control;
+        }
+        if (from != null)
+        {
+            UIControlG.GetInstance().changeTopUI(from.gameObject);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// 关卡：星数与今日挑战次数
+/// </summary>
+public class LevelSave
+{
+    public int id;
+    public int star;
+    public int challengeTimes;
+
+    public LevelInfo GetInfo()
+    {
+        return GameManager.localdata.GetLevelInfo(id);
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for Unity's UnityEngine (the engine is not rebuilt): inspector attributes.
+using System;
+
+namespace UnityEngine
+{
+    public class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+
+        public HeaderAttribute(string header)
+        {
+            this.header = header;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+}

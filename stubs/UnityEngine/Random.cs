@@ -1,0 +1,30 @@
+// Stand-in for Unity's UnityEngine (the engine is not rebuilt): Random, seedable (fixed seed 0 until InitState).
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random rng = new System.Random(0);
+
+        public static void InitState(int seed)
+        {
+            rng = new System.Random(seed);
+        }
+
+        // max exclusive
+        public static int Range(int min, int max)
+        {
+            return min < max ? rng.Next(min, max) : min;
+        }
+
+        // max inclusive
+        public static float Range(float min, float max)
+        {
+            return min + (max - min) * value;
+        }
+
+        public static float value
+        {
+            get { return (float)(rng.Next(0, 16777217) / 16777216.0); }
+        }
+    }
+}
