@@ -42,7 +42,6 @@ public enum Gender
 //属性加成类型（天赋、缘分、装备、固有装备）
 public enum AddType
 {
-    NULL = 0,
     HP = 1,         //生命
     ATT = 2,        //攻击
     DEF = 3,        //物理防御
@@ -185,7 +184,6 @@ public enum RewardActionType
     NewHero,        //获得新武将
     HeroToPiece,    //已有武将，转成碎片
     NewEquip,       //获得新装备
-    EquipToPiece,   //已有装备，转成碎片
 }
 
 //宝箱类型
@@ -323,7 +321,6 @@ public enum OpenType
 public enum UnlockBtnType
 {
     Speed,
-    Auto,
 }
 
 //正式游戏为默认值

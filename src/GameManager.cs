@@ -89,11 +89,11 @@ public class GameManager : MonoBehaviour
     //-------------------大能命星(SpecialHero表只有一行，各阶段名字在name里)
 
     /// <summary>
-    /// 大能命星这一阶段的武将ID
+    /// 大能命星这一阶段的武将ID(Hero表1001-1003，和SpecialHeroUI里的形象一致)
     /// </summary>
     public int GetSpecialHeroID(int step)
     {
-        return 700 + step;
+        return 1000 + step;
     }
 
     /// <summary>

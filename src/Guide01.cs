@@ -54,6 +54,7 @@ public class Guide01 : GuideBase
     /// </summary>
     public override void UpdateGuide(bool save)
     {
+        //每一步都存，重进时从这一页接着
         base.UpdateGuide(true);
         BattleManager bm = BattleManager.GetInstance();
         switch (pageindex)
@@ -81,15 +82,9 @@ public class Guide01 : GuideBase
                 skillOver = true;
                 guideOver = true;
                 Show(false);
-                if (bm.battleprogress == BattleProgress.READY)
-                {
-                    bm.StartMove();
-                }
-                else
-                {
-                    bm.RefreshSpeed();
-                    BattlePanel.GetInstance().skillbtnlist[skillIndex].OnClick();
-                }
+                //恢复时间，放这个技能
+                bm.RefreshSpeed();
+                BattlePanel.GetInstance().skillbtnlist[skillIndex].OnClick();
                 break;
         }
     }
@@ -103,6 +98,11 @@ public class Guide01 : GuideBase
         }
         UIControlG.IsOnGuideControl = true;
         ShowNext(true);
-        current.AddTypingEffect(pageindex < guideTextList.Count ? guideTextList[pageindex] : null);
+        GuideTextInfo info = pageindex < guideTextList.Count ? guideTextList[pageindex] : null;
+        current.AddTypingEffect(info);
+        if (info != null)
+        {
+            Debug.Log("引导：" + info.guideText);
+        }
     }
 }

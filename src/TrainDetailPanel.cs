@@ -86,7 +86,8 @@ public class TrainDetailPanel : GPanel
     //倒计时，到时间了大家停下来，可以结束训练
     void UpdateTime()
     {
-        if (isOver)
+        //关掉的这一帧不再走
+        if (isOver || transform == null)
         {
             return;
         }

@@ -2,38 +2,38 @@
 
 -- 武将：StepXX 为 4 个阶段（星级）的万分比；Skill 第一个是大招；Fate、Talent、Skill 为 0 表示没有；1001-1003 为大能命星 1-3 阶
 CREATE TABLE Hero (
-  ID INTEGER,
-  Country INTEGER,
-  Quality INTEGER,
-  FightType INTEGER,
-  Icon TEXT,
-  Name TEXT,
-  Gender INTEGER,
-  Hp INTEGER,
-  Att INTEGER,
-  Def INTEGER,
-  Def2 INTEGER,
-  Speed REAL,
-  LvHp INTEGER,
-  LvAtt INTEGER,
-  LvDef INTEGER,
-  LvDef2 INTEGER,
-  StepHp TEXT,
-  StepAtt TEXT,
-  StepDef TEXT,
-  StepDef2 TEXT,
-  SoldierID INTEGER,
-  SoldierCount INTEGER,
-  Weapon TEXT,
-  AttackCD REAL,
-  FixedEquip TEXT,
-  Fate TEXT,
-  Skill TEXT,
-  Talent TEXT,
-  Sound TEXT,
-  SkillSound TEXT,
-  SkillSkeletonTime REAL,
-  CanUse INTEGER
+  "ID" INTEGER,
+  "Country" INTEGER,
+  "Quality" INTEGER,
+  "FightType" INTEGER,
+  "Icon" TEXT,
+  "Name" TEXT,
+  "Gender" INTEGER,
+  "Hp" INTEGER,
+  "Att" INTEGER,
+  "Def" INTEGER,
+  "Def2" INTEGER,
+  "Speed" REAL,
+  "LvHp" INTEGER,
+  "LvAtt" INTEGER,
+  "LvDef" INTEGER,
+  "LvDef2" INTEGER,
+  "StepHp" TEXT,
+  "StepAtt" TEXT,
+  "StepDef" TEXT,
+  "StepDef2" TEXT,
+  "SoldierID" INTEGER,
+  "SoldierCount" INTEGER,
+  "Weapon" TEXT,
+  "AttackCD" REAL,
+  "FixedEquip" TEXT,
+  "Fate" TEXT,
+  "Skill" TEXT,
+  "Talent" TEXT,
+  "Sound" TEXT,
+  "SkillSound" TEXT,
+  "SkillSkeletonTime" REAL,
+  "CanUse" INTEGER
 );
 INSERT INTO Hero VALUES (101, 1, 5, 1, 'icon101', '曹操', 1, 1800, 150, 90, 60, 1.5, 60, 5, 3, 2, '10000,12000,14000,16000', '10000,12000,14000,16000', '10000,11000,12000,13000', '10000,11000,12000,13000', 3, 3, '0', 1.5, '1,2,3,4', '1,3', '1,11,31,41', '1,6', 'hero101', 'skill101', 1.0, 1);
 INSERT INTO Hero VALUES (102, 1, 4, 1, 'icon102', '夏侯惇', 1, 1440, 120, 72, 48, 1.5, 60, 5, 3, 2, '10000,12000,14000,16000', '10000,12000,14000,16000', '10000,11000,12000,13000', '10000,11000,12000,13000', 1, 3, '0', 1.5, '1,2,3,4', '1', '6,21,32', '2', 'hero102', 'skill102', 1.0, 1);
@@ -61,31 +61,31 @@ INSERT INTO Hero VALUES (1003, 0, 5, 4, 'icon1003', '天罡星', 1, 5000, 100, 0
 
 -- 大能命星：每阶名字、攻击、每级攻击、每阶攻击、每阶目标数、30 级的升级价格、解锁元宝、10 级和 20 级升阶材料（ID-数量）
 CREATE TABLE SpecialHero (
-  ID INTEGER,
-  Name TEXT,
-  Att INTEGER,
-  AttLv INTEGER,
-  AttStep INTEGER,
-  AttNum TEXT,
-  AttackCD REAL,
-  LvUpPrice TEXT,
-  UnlockPrice INTEGER,
-  Metiarial10 TEXT,
-  Metiarial20 TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Att" INTEGER,
+  "AttLv" INTEGER,
+  "AttStep" INTEGER,
+  "AttNum" TEXT,
+  "AttackCD" REAL,
+  "LvUpPrice" TEXT,
+  "UnlockPrice" INTEGER,
+  "Metiarial10" TEXT,
+  "Metiarial20" TEXT
 );
 INSERT INTO SpecialHero VALUES (1, '天机星,天魁星,天罡星', 100, 10, 200, '1,2,3', 3.0, '500,600,700,800,900,1000,1100,1200,1300,1400,1500,1600,1700,1800,1900,2000,2100,2200,2300,2400,2500,2600,2700,2800,2900,3000,3100,3200,3300,3400', 100, '22-5', '23-5');
 
 -- 固有装备：属性类型（AddType）、基础值、每阶每级增加、每阶增加万分比、每阶两次激活材料 ID 和数量、每阶名字和图标
 CREATE TABLE FixedEquip (
-  ID INTEGER,
-  AddType INTEGER,
-  Add INTEGER,
-  AddLv TEXT,
-  AddStep TEXT,
-  MetiarialID TEXT,
-  MetiarialCount TEXT,
-  Name TEXT,
-  Icon TEXT
+  "ID" INTEGER,
+  "AddType" INTEGER,
+  "Add" INTEGER,
+  "AddLv" TEXT,
+  "AddStep" TEXT,
+  "MetiarialID" TEXT,
+  "MetiarialCount" TEXT,
+  "Name" TEXT,
+  "Icon" TEXT
 );
 INSERT INTO FixedEquip VALUES (1, 2, 20, '2,3,4,5', '500,1000,1500,2000', '1,2,3,4,5,6,7,8', '2,2,3,3,4,4,5,5', '铁剑,钢剑,宝剑,神剑', 'fe_w1,fe_w2,fe_w3,fe_w4');
 INSERT INTO FixedEquip VALUES (2, 3, 15, '1,2,3,4', '500,1000,1500,2000', '2,1,4,3,6,5,8,7', '2,2,3,3,4,4,5,5', '皮甲,铁甲,明光甲,龙鳞甲', 'fe_a1,fe_a2,fe_a3,fe_a4');
@@ -94,8 +94,8 @@ INSERT INTO FixedEquip VALUES (4, 1, 200, '20,30,40,50', '500,1000,1500,2000', '
 
 -- 固有装备升级价格：每行一个等级（1-100），Price 依次为 蓝、紫、橙、红 品质
 CREATE TABLE FixedEquipPrice (
-  ID INTEGER,
-  Price TEXT
+  "ID" INTEGER,
+  "Price" TEXT
 );
 INSERT INTO FixedEquipPrice VALUES (1, '100,150,200,300');
 INSERT INTO FixedEquipPrice VALUES (2, '200,300,400,600');
@@ -200,13 +200,13 @@ INSERT INTO FixedEquipPrice VALUES (100, '10000,15000,20000,30000');
 
 -- 缘分：武将、装备（0 为没有）、加成类型和数值（一一对应）
 CREATE TABLE Fate (
-  ID INTEGER,
-  Name TEXT,
-  Des TEXT,
-  HeroID TEXT,
-  EquipID INTEGER,
-  AddType TEXT,
-  Add TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Des" TEXT,
+  "HeroID" TEXT,
+  "EquipID" INTEGER,
+  "AddType" TEXT,
+  "Add" TEXT
 );
 INSERT INTO Fate VALUES (1, '魏武之强', '曹操、夏侯惇、典韦同时上阵，攻击提升', '101,102,103', 0, '6', '1000');
 INSERT INTO Fate VALUES (2, '桃园结义', '刘备、张飞同时上阵，生命提升', '201,203', 0, '5', '1000');
@@ -214,22 +214,22 @@ INSERT INTO Fate VALUES (3, '倚天', '曹操装备倚天剑，攻击和物防�
 
 -- 技能：伤害和回复为攻击的百分比；HitFx、Weapon 为 0 表示没有；强化技能（UseType 8）的 TargetValue 是被强化技能的 ID
 CREATE TABLE Skill (
-  ID INTEGER,
-  Name TEXT,
-  Icon TEXT,
-  Des TEXT,
-  DesDetail TEXT,
-  DamageType INTEGER,
-  DamageValue INTEGER,
-  TargetType INTEGER,
-  TargetValue REAL,
-  BuffType INTEGER,
-  BuffValue INTEGER,
-  BuffTime REAL,
-  UseType INTEGER,
-  UseValue INTEGER,
-  HitFx TEXT,
-  Weapon TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Icon" TEXT,
+  "Des" TEXT,
+  "DesDetail" TEXT,
+  "DamageType" INTEGER,
+  "DamageValue" INTEGER,
+  "TargetType" INTEGER,
+  "TargetValue" REAL,
+  "BuffType" INTEGER,
+  "BuffValue" INTEGER,
+  "BuffTime" REAL,
+  "UseType" INTEGER,
+  "UseValue" INTEGER,
+  "HitFx" TEXT,
+  "Weapon" TEXT
 );
 INSERT INTO Skill VALUES (1, '横扫千军', 'skill01', '对周围敌人造成伤害', '对周围敌人造成伤害', 1, 200, 5, 2.5, 0, 0, 0, 0, 0, 'hit01', '0');
 INSERT INTO Skill VALUES (2, '烈焰', 'skill02', '火球攻击目标部队并灼烧', '火球攻击目标部队并灼烧', 1, 150, 4, 1, 26, 3, 6, 0, 0, 'hit01', 'fireball');
@@ -258,13 +258,13 @@ INSERT INTO Skill VALUES (51, '箭雨', 'skill51', '万箭齐发多攻击一支�
 
 -- 天赋：Type 为 AddType
 CREATE TABLE Talent (
-  ID INTEGER,
-  Name TEXT,
-  Icon TEXT,
-  Des TEXT,
-  DesSmall TEXT,
-  Type INTEGER,
-  Value INTEGER
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Icon" TEXT,
+  "Des" TEXT,
+  "DesSmall" TEXT,
+  "Type" INTEGER,
+  "Value" INTEGER
 );
 INSERT INTO Talent VALUES (1, '勇猛', 'talent01', '攻击增加 20', '攻击+20', 2, 20);
 INSERT INTO Talent VALUES (2, '坚韧', 'talent02', '生命增加 200', '生命+200', 1, 200);
@@ -277,10 +277,10 @@ INSERT INTO Talent VALUES (8, '灵巧', 'talent08', '闪避率增加 10%', '闪�
 
 -- 兵种：Type 1刀 2枪 3骑 4弓 5术；Weapon 为 0 表示近战
 CREATE TABLE Soldier (
-  ID INTEGER,
-  Name TEXT,
-  Type INTEGER,
-  Weapon TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Type" INTEGER,
+  "Weapon" TEXT
 );
 INSERT INTO Soldier VALUES (1, '刀兵', 1, '0');
 INSERT INTO Soldier VALUES (2, '枪兵', 2, '0');
@@ -290,9 +290,9 @@ INSERT INTO Soldier VALUES (5, '术士', 5, 'magic');
 
 -- 武将训练：每行一个等级（1-100），升到下一级的分钟数和立即完成的元宝
 CREATE TABLE HeroUpdate (
-  ID INTEGER,
-  Time REAL,
-  QuickPrice INTEGER
+  "ID" INTEGER,
+  "Time" REAL,
+  "QuickPrice" INTEGER
 );
 INSERT INTO HeroUpdate VALUES (1, 2.0, 5);
 INSERT INTO HeroUpdate VALUES (2, 4.0, 10);
@@ -397,18 +397,18 @@ INSERT INTO HeroUpdate VALUES (100, 200.0, 500);
 
 -- 装备：AddType、AddValue、AddLvValue、AddStarValue 一一对应
 CREATE TABLE Equip (
-  ID INTEGER,
-  Name TEXT,
-  Quality INTEGER,
-  Country INTEGER,
-  AddType TEXT,
-  AddValue TEXT,
-  AddLvValue TEXT,
-  AddStarValue TEXT,
-  Icon TEXT,
-  Note TEXT,
-  MetiarialID TEXT,
-  MetiarialNum TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Quality" INTEGER,
+  "Country" INTEGER,
+  "AddType" TEXT,
+  "AddValue" TEXT,
+  "AddLvValue" TEXT,
+  "AddStarValue" TEXT,
+  "Icon" TEXT,
+  "Note" TEXT,
+  "MetiarialID" TEXT,
+  "MetiarialNum" TEXT
 );
 INSERT INTO Equip VALUES (1, '青釭剑', 3, 1, '2', '30', '3', '10', 'equip01', '锋利的宝剑', '1,3', '2,2');
 INSERT INTO Equip VALUES (2, '的卢', 3, 2, '1', '300', '30', '100', 'equip02', '能跃过檀溪的骏马', '2,4', '2,2');
@@ -421,12 +421,12 @@ INSERT INTO Equip VALUES (8, '七星宝刀', 4, 4, '2', '55', '5', '18', 'equip0
 
 -- 材料
 CREATE TABLE Metiarial (
-  ID INTEGER,
-  Name TEXT,
-  Quality INTEGER,
-  Des TEXT,
-  DesDetail TEXT,
-  Icon TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Quality" INTEGER,
+  "Des" TEXT,
+  "DesDetail" TEXT,
+  "Icon" TEXT
 );
 INSERT INTO Metiarial VALUES (1, '粗布', 2, '常见的布料', '用于装备培养', 'material01');
 INSERT INTO Metiarial VALUES (2, '木料', 2, '常见的木料', '用于装备培养', 'material02');
@@ -441,16 +441,16 @@ INSERT INTO Metiarial VALUES (23, '命星精魄', 5, '大能命星升阶材料',
 
 -- 宝箱：Count 为数量范围（最少,最多），Equip 为装备宝箱、装备碎片宝箱里的装备 ID，Country 0 为不分阵营
 CREATE TABLE Chest (
-  ID INTEGER,
-  Name TEXT,
-  Quality INTEGER,
-  Type INTEGER,
-  Des TEXT,
-  DesDetail TEXT,
-  Icon TEXT,
-  Country INTEGER,
-  Count TEXT,
-  Equip TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Quality" INTEGER,
+  "Type" INTEGER,
+  "Des" TEXT,
+  "DesDetail" TEXT,
+  "Icon" TEXT,
+  "Country" INTEGER,
+  "Count" TEXT,
+  "Equip" TEXT
 );
 INSERT INTO Chest VALUES (1, '小铜钱宝箱', 3, 1, '开出铜钱', '开出 500-1000 铜钱', 'chest01', 0, '500,1000', '0');
 INSERT INTO Chest VALUES (2, '中铜钱宝箱', 4, 1, '开出铜钱', '开出 1000-2000 铜钱', 'chest02', 0, '1000,2000', '0');
@@ -464,9 +464,9 @@ INSERT INTO Chest VALUES (9, '紫色材料箱', 4, 4, '开出紫色材料', '开
 
 -- 碎片合成：Count 第 n 个是 n 星升下一星（0 星为合成）要的碎片数
 CREATE TABLE PieceCompose (
-  ID INTEGER,
-  Quality INTEGER,
-  Count TEXT
+  "ID" INTEGER,
+  "Quality" INTEGER,
+  "Count" TEXT
 );
 INSERT INTO PieceCompose VALUES (1, 3, '10,20,30,50,80');
 INSERT INTO PieceCompose VALUES (2, 4, '20,30,50,80,100');
@@ -474,21 +474,21 @@ INSERT INTO PieceCompose VALUES (3, 5, '30,50,80,100,150');
 
 -- 主线关卡：HeroID/HeroLV/HeroStar 6 个位置；Addition 为 0 或每个位置 4 个万分比（生命,攻击,物防,法防）用 - 隔开；SpecialStep/SpecialLV 为 3 个大能命星位置（阶为 0 表示没有）；奖励 类型,ID,最少-最多，0 为没有
 CREATE TABLE Level (
-  ID INTEGER,
-  bestHero INTEGER,
-  LookLeft INTEGER,
-  Name TEXT,
-  IsBig INTEGER,
-  Note TEXT,
-  HeroID TEXT,
-  HeroLV TEXT,
-  HeroStar TEXT,
-  Addition TEXT,
-  SpecialStep TEXT,
-  SpecialLV TEXT,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT
+  "ID" INTEGER,
+  "bestHero" INTEGER,
+  "LookLeft" INTEGER,
+  "Name" TEXT,
+  "IsBig" INTEGER,
+  "Note" TEXT,
+  "HeroID" TEXT,
+  "HeroLV" TEXT,
+  "HeroStar" TEXT,
+  "Addition" TEXT,
+  "SpecialStep" TEXT,
+  "SpecialLV" TEXT,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT
 );
 INSERT INTO Level VALUES (1, 403, 0, '黄巾起义', 0, '第1关', '403,304,0,0,0,0', '1,1,0,0,0,0', '0,0,0,0,0,0', '0', '0,0,0', '0,0,0', '1,0,100-200', '7,1,1-2', '0');
 INSERT INTO Level VALUES (2, 210, 0, '广宗之战', 0, '第2关', '210,403,204,0,0,0', '2,2,2,0,0,0', '0,0,0,0,0,0', '0', '0,0,0', '0,0,0', '1,0,120-240', '7,2,1-2', '8,1,1-1');
@@ -503,32 +503,32 @@ INSERT INTO Level VALUES (10, 401, 1, '诛杀董卓', 1, '第10关', '403,401,21
 
 -- 主线地图：关卡 ID，三个星级宝箱的奖励（类型,ID,数量，多个用 - 隔开）
 CREATE TABLE MapScene (
-  ID INTEGER,
-  isNight INTEGER,
-  Name TEXT,
-  Level TEXT,
-  BoxReward1 TEXT,
-  BoxReward2 TEXT,
-  BoxReward3 TEXT
+  "ID" INTEGER,
+  "isNight" INTEGER,
+  "Name" TEXT,
+  "Level" TEXT,
+  "BoxReward1" TEXT,
+  "BoxReward2" TEXT,
+  "BoxReward3" TEXT
 );
 INSERT INTO MapScene VALUES (1, 0, '黄巾之乱', '1,2,3,4,5', '1,0,500-2,0,20', '1,0,1000-7,3,2', '2,0,50-8,5,1');
 INSERT INTO MapScene VALUES (2, 1, '讨伐董卓', '6,7,8,9,10', '1,0,800-2,0,30', '1,0,1500-7,5,2', '2,0,80-8,6,1');
 
 -- 每日副本关卡：HardLevel 1简单 2普通 3困难；格式同 Level（没有 Addition）
 CREATE TABLE DailyLevel (
-  ID INTEGER,
-  bestHero INTEGER,
-  Note TEXT,
-  Name TEXT,
-  HardLevel INTEGER,
-  HeroID TEXT,
-  HeroLV TEXT,
-  HeroStar TEXT,
-  SpecialStep TEXT,
-  SpecialLV TEXT,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT
+  "ID" INTEGER,
+  "bestHero" INTEGER,
+  "Note" TEXT,
+  "Name" TEXT,
+  "HardLevel" INTEGER,
+  "HeroID" TEXT,
+  "HeroLV" TEXT,
+  "HeroStar" TEXT,
+  "SpecialStep" TEXT,
+  "SpecialLV" TEXT,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT
 );
 INSERT INTO DailyLevel VALUES (1001, 210, '银两 简单', '银两 简单', 1, '210,403,0,0,0,0', '5,5,0,0,0,0', '0,0,0,0,0,0', '0,0,0', '0,0,0', '1,0,300-500', '0', '0');
 INSERT INTO DailyLevel VALUES (1002, 304, '银两 普通', '银两 普通', 2, '210,403,304,0,0,0', '15,15,15,0,0,0', '0,0,0,0,0,0', '0,0,0', '0,0,0', '1,0,600-900', '0', '0');
@@ -539,24 +539,24 @@ INSERT INTO DailyLevel VALUES (1006, 209, '材料 困难', '材料 困难', 3, '
 
 -- 每日副本：体力消耗、三个难度的关卡
 CREATE TABLE DailyMap (
-  ID INTEGER,
-  Name TEXT,
-  Note TEXT,
-  UsePower INTEGER,
-  Level TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Note" TEXT,
+  "UsePower" INTEGER,
+  "Level" TEXT
 );
 INSERT INTO DailyMap VALUES (1001, '银两副本', '获得大量铜钱', 10, '1001,1002,1003');
 INSERT INTO DailyMap VALUES (1002, '材料副本', '获得装备材料', 10, '1004,1005,1006');
 
 -- 段位商店：Quality 为 0 时按 ItemID 给具体物品，否则随机一个这个品质的；Price 为单价；PriceType 1铜钱 2元宝
 CREATE TABLE RankShopItem (
-  ID INTEGER,
-  RewardType INTEGER,
-  Quality INTEGER,
-  ItemID INTEGER,
-  Price REAL,
-  Count TEXT,
-  PriceType INTEGER
+  "ID" INTEGER,
+  "RewardType" INTEGER,
+  "Quality" INTEGER,
+  "ItemID" INTEGER,
+  "Price" REAL,
+  "Count" TEXT,
+  "PriceType" INTEGER
 );
 INSERT INTO RankShopItem VALUES (1, 5, 4, 0, 10, '5,10', 2);
 INSERT INTO RankShopItem VALUES (2, 7, 0, 3, 100, '1,2', 1);
@@ -565,12 +565,12 @@ INSERT INTO RankShopItem VALUES (4, 8, 0, 1, 20, '1', 2);
 
 -- 神秘商店：ItemID 为 0 时随机一个这个品质的物品
 CREATE TABLE MysteryItem (
-  ID INTEGER,
-  RewardType INTEGER,
-  Quality INTEGER,
-  ItemID INTEGER,
-  Price REAL,
-  Count TEXT
+  "ID" INTEGER,
+  "RewardType" INTEGER,
+  "Quality" INTEGER,
+  "ItemID" INTEGER,
+  "Price" REAL,
+  "Count" TEXT
 );
 INSERT INTO MysteryItem VALUES (1, 7, 0, 5, 200, '1,2');
 INSERT INTO MysteryItem VALUES (2, 8, 0, 9, 50, '1');
@@ -579,16 +579,16 @@ INSERT INTO MysteryItem VALUES (4, 6, 4, 0, 20, '5,10');
 
 -- AI 阵容：竞技场（CountryLv 0）和国战城池（CountryLv 为城池等级）
 CREATE TABLE AI (
-  ID INTEGER,
-  Name TEXT,
-  Rank INTEGER,
-  Team TEXT,
-  Lv TEXT,
-  Star TEXT,
-  Addition TEXT,
-  SpecialStep TEXT,
-  SpecialLV TEXT,
-  CountryLv INTEGER
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Rank" INTEGER,
+  "Team" TEXT,
+  "Lv" TEXT,
+  "Star" TEXT,
+  "Addition" TEXT,
+  "SpecialStep" TEXT,
+  "SpecialLV" TEXT,
+  "CountryLv" INTEGER
 );
 INSERT INTO AI VALUES (1, '黄巾余党', 1, '403,304,210,204,0,0', '5,5,5,5,0,0', '0,0,0,0,0,0', '0,0,0,0-0,0,0,0-0,0,0,0-0,0,0,0-0,0,0,0-0,0,0,0', '0,0,0', '0,0,0', 0);
 INSERT INTO AI VALUES (2, '西凉铁骑', 2, '401,403,210,402,204,0', '10,10,10,10,10,0', '1,1,1,1,1,0', '500,500,0,0-500,500,0,0-500,500,0,0-500,500,0,0-500,500,0,0-500,500,0,0', '1,0,0', '5,0,0', 0);
@@ -599,13 +599,13 @@ INSERT INTO AI VALUES (6, '建业守军', 3, '301,304,303,302,204,0', '15,15,15,
 
 -- 竞技场段位：商店折扣（百分比），奖励 类型,ID,数量，0 为没有
 CREATE TABLE Rank (
-  ID INTEGER,
-  Name TEXT,
-  Discount INTEGER,
-  Icon TEXT,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Discount" INTEGER,
+  "Icon" TEXT,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT
 );
 INSERT INTO Rank VALUES (1, '青铜', 100, 'rank01', '2,0,50', '1,0,1000', '0');
 INSERT INTO Rank VALUES (2, '白银', 95, 'rank02', '2,0,100', '1,0,2000', '8,1,1');
@@ -614,30 +614,30 @@ INSERT INTO Rank VALUES (4, '王者', 80, 'rank04', '2,0,200', '1,0,5000', '8,3,
 
 -- 国战宝箱：每行三个宝箱，奖励 类型,ID,数量 用 - 隔开
 CREATE TABLE CountryBoxReward (
-  ID INTEGER,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT
+  "ID" INTEGER,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT
 );
 INSERT INTO CountryBoxReward VALUES (1, '1,0,500-2,0,10', '1,0,1000-7,3,1', '2,0,30-8,4,1');
 INSERT INTO CountryBoxReward VALUES (2, '1,0,800-2,0,20', '1,0,1500-7,5,1', '2,0,50-8,5,1');
 
 -- 国家等级：升级经验、铜钱和能量的容量与速度、图标、城池奖励（类型,ID,数量，0 为没有）
 CREATE TABLE CountryMine (
-  ID INTEGER,
-  UpExp INTEGER,
-  CoinMaxMemory INTEGER,
-  CoinSpeed INTEGER,
-  PowerMaxMemory INTEGER,
-  PowerSpeed INTEGER,
-  CoinIcon TEXT,
-  PowerIcon TEXT,
-  CountryIcon INTEGER,
-  CountryFightIcon INTEGER,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT,
-  Reward4 TEXT
+  "ID" INTEGER,
+  "UpExp" INTEGER,
+  "CoinMaxMemory" INTEGER,
+  "CoinSpeed" INTEGER,
+  "PowerMaxMemory" INTEGER,
+  "PowerSpeed" INTEGER,
+  "CoinIcon" TEXT,
+  "PowerIcon" TEXT,
+  "CountryIcon" INTEGER,
+  "CountryFightIcon" INTEGER,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT,
+  "Reward4" TEXT
 );
 INSERT INTO CountryMine VALUES (1, 100, 1000, 10, 100, 1, 'mine_coin01', 'mine_power01', 1, 1, '1,0,300', '3,0,10', '0', '0');
 INSERT INTO CountryMine VALUES (2, 300, 2000, 20, 200, 2, 'mine_coin02', 'mine_power02', 2, 2, '1,0,600', '3,0,20', '7,3,1', '0');
@@ -645,25 +645,25 @@ INSERT INTO CountryMine VALUES (3, 600, 4000, 40, 400, 4, 'mine_coin03', 'mine_p
 
 -- 国家任务：难度 1-3；耗时（分钟）；武将条件 阵营（0 不限）、人数、性别（0 不限）、品质（0 不限）、兵种（0 不限）；奖励 类型,ID,数量
 CREATE TABLE CountryMission (
-  ID INTEGER,
-  Name TEXT,
-  Difficulty INTEGER,
-  NeedTime INTEGER,
-  RewardExp INTEGER,
-  FailExp INTEGER,
-  FightPower INTEGER,
-  Win TEXT,
-  Lose TEXT,
-  HeroCamp INTEGER,
-  HeroCount INTEGER,
-  Des TEXT,
-  HeroGender INTEGER,
-  HeroQuality INTEGER,
-  HeroSoldierType INTEGER,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT,
-  Reward4 TEXT
+  "ID" INTEGER,
+  "Name" TEXT,
+  "Difficulty" INTEGER,
+  "NeedTime" INTEGER,
+  "RewardExp" INTEGER,
+  "FailExp" INTEGER,
+  "FightPower" INTEGER,
+  "Win" TEXT,
+  "Lose" TEXT,
+  "HeroCamp" INTEGER,
+  "HeroCount" INTEGER,
+  "Des" TEXT,
+  "HeroGender" INTEGER,
+  "HeroQuality" INTEGER,
+  "HeroSoldierType" INTEGER,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT,
+  "Reward4" TEXT
 );
 INSERT INTO CountryMission VALUES (1, '巡视边境', 1, 30, 20, 5, 3000, '边境安定', '无功而返', 0, 2, '派遣武将巡视边境', 0, 0, 0, '1,0,500', '0', '0', '0');
 INSERT INTO CountryMission VALUES (2, '护送粮草', 1, 45, 25, 5, 3500, '粮草送达', '粮草被劫', 1, 2, '派遣魏国武将护送粮草', 0, 0, 0, '1,0,600', '7,1,1', '0', '0');
@@ -674,11 +674,11 @@ INSERT INTO CountryMission VALUES (6, '讨伐叛军', 3, 150, 90, 20, 12000, '�
 
 -- 翻牌抽奖：Lv 为竞技场段位，同段位的奖励一起洗进牌里；奖励 类型,ID,数量，0 为没有
 CREATE TABLE LuckDraw (
-  ID INTEGER,
-  Lv INTEGER,
-  reward1 TEXT,
-  reward2 TEXT,
-  reward3 TEXT
+  "ID" INTEGER,
+  "Lv" INTEGER,
+  "reward1" TEXT,
+  "reward2" TEXT,
+  "reward3" TEXT
 );
 INSERT INTO LuckDraw VALUES (1, 1, '1,0,500', '2,0,10', '7,1,2');
 INSERT INTO LuckDraw VALUES (2, 1, '8,1,1', '7,3,1', '0');
@@ -691,14 +691,14 @@ INSERT INTO LuckDraw VALUES (8, 4, '8,6,1', '5,209,5', '0');
 
 -- 每日任务：TaskType 1竞技场挑战 2竞技场胜利 3国战胜利 4日常副本某难度通关（Condition 为难度）
 CREATE TABLE DailyTasks (
-  ID INTEGER,
-  TaskType INTEGER,
-  Condition INTEGER,
-  Active INTEGER,
-  Lv INTEGER,
-  Name TEXT,
-  Note TEXT,
-  Reward1 TEXT
+  "ID" INTEGER,
+  "TaskType" INTEGER,
+  "Condition" INTEGER,
+  "Active" INTEGER,
+  "Lv" INTEGER,
+  "Name" TEXT,
+  "Note" TEXT,
+  "Reward1" TEXT
 );
 INSERT INTO DailyTasks VALUES (1, 1, 3, 10, 1, '竞技切磋', '挑战竞技场 3 次', '1,0,500');
 INSERT INTO DailyTasks VALUES (2, 2, 1, 10, 1, '竞技胜利', '竞技场胜利 1 次', '2,0,10');
@@ -709,22 +709,22 @@ INSERT INTO DailyTasks VALUES (6, 4, 3, 30, 2, '日常副本', '通关一次困�
 
 -- 国战特殊战斗：Type 1、2 各有对话（DialogSpecial 的 SpecialID）；阵容格式同 AI；奖励 类型,ID,数量，0 为没有
 CREATE TABLE CountrySpecialFight (
-  ID INTEGER,
-  Type INTEGER,
-  Diff INTEGER,
-  Name TEXT,
-  Name2 TEXT,
-  Des TEXT,
-  Win TEXT,
-  Team TEXT,
-  Lv TEXT,
-  Star TEXT,
-  Addition TEXT,
-  SpecialStep TEXT,
-  SpecialLV TEXT,
-  Reward1 TEXT,
-  Reward2 TEXT,
-  Reward3 TEXT
+  "ID" INTEGER,
+  "Type" INTEGER,
+  "Diff" INTEGER,
+  "Name" TEXT,
+  "Name2" TEXT,
+  "Des" TEXT,
+  "Win" TEXT,
+  "Team" TEXT,
+  "Lv" TEXT,
+  "Star" TEXT,
+  "Addition" TEXT,
+  "SpecialStep" TEXT,
+  "SpecialLV" TEXT,
+  "Reward1" TEXT,
+  "Reward2" TEXT,
+  "Reward3" TEXT
 );
 INSERT INTO CountrySpecialFight VALUES (1, 1, 1, '黄巾残部', '张角', '黄巾残部的特殊战斗', '黄巾残部已被击败', '403,210,601,0,0,0', '8,8,8,0,0,0', '0,0,0,0,0,0', '0,0,0,0-0,0,0,0-0,0,0,0-0,0,0,0-0,0,0,0-0,0,0,0', '0,0,0', '0,0,0', '1,0,1000', '8,4,1', '0');
 INSERT INTO CountrySpecialFight VALUES (2, 1, 2, '黄巾主力', '张角', '黄巾主力的特殊战斗', '黄巾主力已被击败', '403,210,304,601,204,0', '15,15,15,15,15,0', '1,1,1,1,1,0', '500,500,0,0-500,500,0,0-500,500,0,0-500,500,0,0-500,500,0,0-500,500,0,0', '1,0,0', '10,0,0', '2,0,30', '8,5,1', '0');
@@ -733,12 +733,12 @@ INSERT INTO CountrySpecialFight VALUES (4, 2, 2, '飞将吕布', '吕布', '飞�
 
 -- 关卡对话：LevelID 0 为新手战斗
 CREATE TABLE Dialog (
-  ID INTEGER,
-  LevelID INTEGER,
-  TeamType INTEGER,
-  RoleID INTEGER,
-  Dialog TEXT,
-  Step INTEGER
+  "ID" INTEGER,
+  "LevelID" INTEGER,
+  "TeamType" INTEGER,
+  "RoleID" INTEGER,
+  "Dialog" TEXT,
+  "Step" INTEGER
 );
 INSERT INTO Dialog VALUES (1, 0, 1, 201, '曹贼，今日便是你的死期！', 3);
 INSERT INTO Dialog VALUES (2, 0, 0, 102, '主公莫慌，末将来也！', 3);
@@ -751,13 +751,13 @@ INSERT INTO Dialog VALUES (8, 5, 0, 101, '张角已败，天下可定。', 2);
 
 -- 国战特殊战斗对话：SpecialID 为特殊战斗的 Type，同一 SpecialID 下 RandomIndex 从 1 连续编号，随机选一组
 CREATE TABLE DialogSpecial (
-  ID INTEGER,
-  SpecialID INTEGER,
-  RandomIndex INTEGER,
-  TeamType INTEGER,
-  RoleID INTEGER,
-  Dialog TEXT,
-  Step INTEGER
+  "ID" INTEGER,
+  "SpecialID" INTEGER,
+  "RandomIndex" INTEGER,
+  "TeamType" INTEGER,
+  "RoleID" INTEGER,
+  "Dialog" TEXT,
+  "Step" INTEGER
 );
 INSERT INTO DialogSpecial VALUES (1, 1, 1, 1, 601, '黄巾余部，誓死不降！', 1);
 INSERT INTO DialogSpecial VALUES (2, 1, 1, 0, 0, '冥顽不灵，全军出击！', 1);
@@ -770,11 +770,11 @@ INSERT INTO DialogSpecial VALUES (8, 2, 2, 0, 0, '飞将已败。', 2);
 
 -- 图鉴：ID 为武将 ID
 CREATE TABLE Dictionary (
-  ID INTEGER,
-  AttackType TEXT,
-  HeroDes TEXT,
-  HeroType TEXT,
-  HeroTitle TEXT
+  "ID" INTEGER,
+  "AttackType" TEXT,
+  "HeroDes" TEXT,
+  "HeroType" TEXT,
+  "HeroTitle" TEXT
 );
 INSERT INTO Dictionary VALUES (101, '近战', '曹操，三国时期的著名人物。', '猛将', '曹操');
 INSERT INTO Dictionary VALUES (102, '近战', '夏侯惇，三国时期的著名人物。', '猛将', '夏侯惇');
@@ -799,8 +799,8 @@ INSERT INTO Dictionary VALUES (601, '远程', '张角，三国时期的著名人
 
 -- 加载提示：ID < 100 一直可选；其余第 (ID-100)/100 组在对应引导完成后才出现
 CREATE TABLE Tips (
-  ID INTEGER,
-  tip TEXT
+  "ID" INTEGER,
+  "tip" TEXT
 );
 INSERT INTO Tips VALUES (1, '战斗中怒气满了可以释放大招。');
 INSERT INTO Tips VALUES (2, '把远程武将放在后排可以减少伤亡。');
@@ -811,10 +811,10 @@ INSERT INTO Tips VALUES (201, '派遣武将完成国家任务可以提升国家�
 
 -- 引导文字：ID/100 为引导编号（0 新手战斗，2 国家）；LeftRight 0 左 1 右；HeroID 为说话的武将
 CREATE TABLE Guide (
-  ID INTEGER,
-  Dialog TEXT,
-  LeftRight INTEGER,
-  HeroID INTEGER
+  "ID" INTEGER,
+  "Dialog" TEXT,
+  "LeftRight" INTEGER,
+  "HeroID" INTEGER
 );
 INSERT INTO Guide VALUES (1, '主公，黄巾贼来袭！我军已列好阵势，按确定键开战！', 1, 402);
 INSERT INTO Guide VALUES (2, '怒气已满！按确定键释放武将的大招！', 0, 101);
