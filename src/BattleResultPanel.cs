@@ -34,6 +34,17 @@ public class BattleResultPanel : GPanel
         }
     }
 
+    /// <summary>
+    /// 关卡胜利：关卡存档留下更好的星数，今天多挑战一次，写档
+    /// </summary>
+    protected void SaveLevel(int star)
+    {
+        LevelSave save = GameManager.savedata.GetLevelSave(BattleManager.GetInstance().currentlevel.id);
+        save.star = Mathf.Max(save.star, star);
+        save.challengeTimes++;
+        GameManager.savedata.Save();
+    }
+
     private void Close()
     {
         Dispose();

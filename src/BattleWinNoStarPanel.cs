@@ -18,6 +18,10 @@ public class BattleWinNoStarPanel : BattleResultPanel
 
     public void Refresh(List<RewardProcess> processList, List<Reward> rewardlist)
     {
+        if (BattleManager.GetInstance().battletype == BattleType.LEVEL)
+        {
+            SaveLevel(BattleManager.GetInstance().GetStarByHp());
+        }
         Open("battle", "BattleWinNoStarPanel");
         gcom.GetChild("des").text = string.Empty;
         ShowRewards(rewardlist);

@@ -21,6 +21,10 @@ public class BattleWinPanel : BattleResultPanel
     /// </summary>
     public void Refresh(int type, int star, List<RewardProcess> processList, List<Reward> rewardlist)
     {
+        if (type == 0)
+        {
+            SaveLevel(star);
+        }
         Open("battle", "BattleWinPanel");
         SetControllerState("star", star);
         ShowRewards(rewardlist);

@@ -72,7 +72,13 @@ public class CountryFightPanel : GPanel
             city.Init(AddCom(map, "SpecialCity", citylist.Count));
             city.point = AddCom(minimap, "CityPoint", citylist.Count);
             CountrySpecialFightSave save = speciallist[i];
-            city.onchoose = () => isWatching = true;
+            city.onchoose = () =>
+            {
+                //看过了就不再是新的，人马开始说话
+                isWatching = true;
+                save.isNew = false;
+                city.StartAni();
+            };
             city.onclick = () =>
             {
                 UIManager.GetInstance().CloseAllPanels();

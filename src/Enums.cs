@@ -233,7 +233,7 @@ public enum BattleColumn
     FRONT,
     MIDDLE,
     BACK,
-    LEFT,
+    LEFT = FRONT,   //前排的另一个叫法(FRONTTEAM 用)
 }
 
 public enum BattleRow

@@ -20,8 +20,9 @@ public class GPanel : GPanelBase
             Dispose();
         }
         GComponent c = UIPackage.CreateObject(package, name).asCom;
-        Init(c);
+        //先放到舞台上(物体激活)，Init里组件才能开协程
         GRoot.inst.AddChild(c);
+        Init(c);
         if (control != null)
         {
             UIControlG.GetInstance().changeTopUI(gameObject);

@@ -63,6 +63,8 @@ namespace UnityEngine
         // WaitForFixedUpdate), coroutines, OnFrame, WaitForEndOfFrame, then the objects given to Destroy
         public static void Step(float dt = 0.02f)
         {
+            // what the host destroyed between two frames goes before this one runs
+            DestroyPending();
             Time.frameCount++;
             Input.Advance();
             Time.unscaledDeltaTime = dt;
@@ -158,6 +160,12 @@ namespace UnityEngine
                 }
             }
 
+            DestroyPending();
+            coroutines.RemoveAll(c => c.done);
+        }
+
+        static void DestroyPending()
+        {
             while (pendingDestroy.Count > 0)
             {
                 Object[] doomed = pendingDestroy.ToArray();
@@ -167,7 +175,6 @@ namespace UnityEngine
                     DestroyNow(o);
                 }
             }
-            coroutines.RemoveAll(c => c.done);
         }
 
         // destroys every object, unloads the scenes, timeScale 1, no keys; time goes on (not reset)
