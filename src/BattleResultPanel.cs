@@ -12,9 +12,13 @@ public class BattleResultPanel : GPanel
         base.Init(c);
         GObject okBtn = gcom.GetChild("okBtn");
         okBtn.onClick.Add(Close);
+        //伤害统计：这场战斗每个武将的伤害(HeroDamageUI)
+        GObject dpsBtn = gcom.GetChild("dpsBtn");
+        dpsBtn.onClick.Add(() => DpsPanel.GetInstance().Show(true));
         List<TVBtnG> btns = new List<TVBtnG>();
         btns.Add(UIManager.GetInstance().AddTvBtnG(okBtn));
-        SetControl(btns, 1, okBtn);
+        btns.Add(UIManager.GetInstance().AddTvBtnG(dpsBtn));
+        SetControl(btns, 2, okBtn);
     }
 
     /// <summary>

@@ -128,7 +128,7 @@ public class TeamTests
         LevelDetailPanel.GetInstance().gcom.GetChild("fightBtn").onClick.Call();
         Assert.True(GameHost.RunUntil(() => BattleWinNoStarPanel.GetInstance().transform != null, 200));
         List<Hero> heroes = BattleManager.GetInstance().GetDpsHeroList();
-        DpsPanel.GetInstance().Show(true);
+        BattleWinNoStarPanel.GetInstance().gcom.GetChild("dpsBtn").onClick.Call();
         List<HeroDamageUI> rows = DpsPanel.GetInstance().rowlist;
         Assert.Equal(heroes.Count, rows.Count);
         for (int i = 0; i < rows.Count; i++)
