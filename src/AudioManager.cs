@@ -27,9 +27,7 @@ public class AudioManager
         {
             go = new GameObject("AudioManager");
             bgm = go.AddComponent<AudioSource>();
-            bgm.loop = true;
             secbgm = go.AddComponent<AudioSource>();
-            secbgm.loop = true;
             sound = go.AddComponent<AudioSource>();
         }
     }

@@ -36,25 +36,18 @@ public class CountryMissionPanel : GPanel
     {
         base.Init(c);
         iconlist.Clear();
-        GComponent listcom = gcom.GetChild("list").asCom;
-        List<TVBtnG> btns = new List<TVBtnG>();
         List<CountryMissionSave> missions = GameManager.savedata.countrymissionlist;
-        for (int i = 0; i < missions.Count; i++)
+        //排成一行
+        SetIconGrid("MissionIcon", missions.Count, missions.Count, 380, 0, (i, iconcom) =>
         {
-            GComponent iconcom = UIPackage.CreateObject("main", "MissionIcon").asCom;
-            listcom.AddChild(iconcom);
-            iconcom.SetPosition(i * 380, 0, 0);
             MissionIcon icon = new MissionIcon();
             icon.tvIndex = i + 1;
             icon.Init(iconcom);
             icon.Refresh(missions[i]);
             icon.onclick = () => OnClickMission(icon);
             iconlist.Add(icon);
-            btns.Add(icon.tvbtn);
-        }
-        GObject backBtn = gcom.GetChild("backBtn");
-        backBtn.onClick.Add(() => Show(false));
-        SetControl(btns, btns.Count, backBtn);
+            return icon.tvbtn;
+        });
     }
 
     //可接的任务：按阵营和战力挑出空闲的武将派出去

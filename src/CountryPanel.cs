@@ -45,13 +45,6 @@ public class CountryPanel : GPanel
         SetControl(btns, btns.Count, backBtn);
     }
 
-    TVBtnG AddButton(string name, EventCallback0 onclick)
-    {
-        GObject btn = gcom.GetChild(name);
-        btn.onClick.Add(onclick);
-        return UIManager.GetInstance().AddTvBtnG(btn);
-    }
-
     //阵上前4个武将：1号站岗，2号走动，3号和来捣乱的士兵打，他们的士兵跟着走动、守门，4号的士兵来捣乱
     void InitRoles()
     {

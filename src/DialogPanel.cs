@@ -73,11 +73,9 @@ public class DialogPanel : GPanel
     public override void Init(GComponent c)
     {
         base.Init(c);
-        GObject continueBtn = gcom.GetChild("ContinueBtn");
-        continueBtn.onClick.Add(NextLine);
         List<TVBtnG> btns = new List<TVBtnG>();
-        btns.Add(UIManager.GetInstance().AddTvBtnG(continueBtn));
-        SetControl(btns, 1, continueBtn);
+        btns.Add(AddButton("ContinueBtn", NextLine));
+        SetControl(btns, 1, gcom.GetChild("ContinueBtn"));
         MonoComponent mono = gameObject.AddComponent<MonoComponent>();
         mono.OnUpdate = Update;
     }

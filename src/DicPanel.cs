@@ -36,28 +36,16 @@ public class DicPanel : GPanel
     {
         base.Init(c);
         btnlist.Clear();
-        GComponent listcom = gcom.GetChild("list").asCom;
-        List<TVBtnG> btns = new List<TVBtnG>();
-        List<HeroInfo> herolist = GameManager.localdata.herolist;
-        for (int i = 0; i < herolist.Count; i++)
+        List<HeroInfo> herolist = GameManager.localdata.herolist.FindAll(h => h.canuse);
+        SetIconGrid("DicHeroBtn", herolist.Count, 8, 110, 130, (i, btncom) =>
         {
-            if (!herolist[i].canuse)
-            {
-                continue;
-            }
-            GComponent btncom = UIPackage.CreateObject("main", "DicHeroBtn").asCom;
-            listcom.AddChild(btncom);
-            btncom.SetPosition(btnlist.Count % 8 * 110, btnlist.Count / 8 * 130, 0);
             DicHeroBtn btn = new DicHeroBtn();
-            btn.Index = btnlist.Count;
+            btn.Index = i;
             btn.Init(btncom);
             btn.Refresh(herolist[i]);
             btnlist.Add(btn);
-            btns.Add(btn.tvbtnG);
-        }
-        GObject backBtn = gcom.GetChild("backBtn");
-        backBtn.onClick.Add(() => Show(false));
-        SetControl(btns, 8, backBtn);
+            return btn.tvbtnG;
+        });
     }
 
     /// <summary>

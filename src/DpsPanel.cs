@@ -50,10 +50,8 @@ public class DpsPanel : GPanel
             rowlist.Add(row);
             Debug.Log("伤害：" + hero.info.name + " " + (int)hero.attribute.dps);
         }
-        GObject backBtn = gcom.GetChild("backBtn");
-        backBtn.onClick.Add(() => Show(false));
         List<TVBtnG> btns = new List<TVBtnG>();
-        btns.Add(UIManager.GetInstance().AddTvBtnG(backBtn));
-        SetControl(btns, 1, backBtn);
+        btns.Add(AddButton("backBtn", () => Show(false)));
+        SetControl(btns, 1, gcom.GetChild("backBtn"));
     }
 }

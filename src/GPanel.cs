@@ -42,6 +42,35 @@ public class GPanel : GPanelBase
         control.refreshButtonsTable(btns, btns.Count, xcount, 0, 0, 0);
     }
 
+    /// <summary>
+    /// 界面上名为name的按钮：点它调onclick，返回它的遥控器按钮
+    /// </summary>
+    protected TVBtnG AddButton(string name, EventCallback0 onclick)
+    {
+        GObject btn = gcom.GetChild(name);
+        btn.onClick.Add(onclick);
+        return UIManager.GetInstance().AddTvBtnG(btn);
+    }
+
+    /// <summary>
+    /// 在list里建count个iconName图标，每行xcount个(格宽w、格高h)，make给第i个图标接上脚本并返回它的遥控器按钮；返回键关掉界面
+    /// </summary>
+    protected void SetIconGrid(string iconName, int count, int xcount, int w, int h, System.Func<int, GComponent, TVBtnG> make)
+    {
+        GComponent listcom = gcom.GetChild("list").asCom;
+        List<TVBtnG> btns = new List<TVBtnG>();
+        for (int i = 0; i < count; i++)
+        {
+            GComponent iconcom = UIPackage.CreateObject("main", iconName).asCom;
+            listcom.AddChild(iconcom);
+            iconcom.SetPosition(i % xcount * w, i / xcount * h, 0);
+            btns.Add(make(i, iconcom));
+        }
+        GObject backBtn = gcom.GetChild("backBtn");
+        backBtn.onClick.Add(() => Show(false));
+        SetControl(btns, xcount, backBtn);
+    }
+
     public override void Dispose()
     {
         //接收按键的是这个界面(或它里面的一组按钮)时，关掉后按键交回原来的界面

@@ -53,12 +53,10 @@ public class LevelDetailPanel : GPanel
             rewardlist.Add(item);
         }
 
-        GObject fightBtn = gcom.GetChild("fightBtn");
-        fightBtn.onClick.Add(Fight);
+        List<TVBtnG> btns = new List<TVBtnG>();
+        btns.Add(AddButton("fightBtn", Fight));
         GObject backBtn = gcom.GetChild("backBtn");
         backBtn.onClick.Add(Back);
-        List<TVBtnG> btns = new List<TVBtnG>();
-        btns.Add(UIManager.GetInstance().AddTvBtnG(fightBtn));
         SetControl(btns, 1, backBtn);
     }
 

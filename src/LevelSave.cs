@@ -6,9 +6,4 @@ public class LevelSave
     public int id;
     public int star;
     public int challengeTimes;
-
-    public LevelInfo GetInfo()
-    {
-        return GameManager.localdata.GetLevelInfo(id);
-    }
 }

@@ -69,13 +69,6 @@ public class MainMenu : GPanel
         InitHeroes();
     }
 
-    TVBtnG AddButton(string name, EventCallback0 onclick)
-    {
-        GObject btn = gcom.GetChild(name);
-        btn.onClick.Add(onclick);
-        return UIManager.GetInstance().AddTvBtnG(btn);
-    }
-
     //主将站在主界面上；主将带着4个士兵从左边跑过去喊"主公万岁"，上阵的大能命星慢慢跟在后面
     void InitHeroes()
     {

@@ -19,11 +19,6 @@ public class ChestSave
 {
     public int id;
     public int count;
-
-    public ChestInfo GetInfo()
-    {
-        return GameManager.localdata.GetChestById(id);
-    }
 }
 
 /// <summary>

@@ -1,11 +1,9 @@
-using System.Collections.Generic;
 using FairyGUI;
-using UnityEngine;
 
 /// <summary>
 /// 段位商店：存档里段位商店的每一格一个ItemShopIcon，价格按段位打折
 /// </summary>
-public class RankShopPanel : GPanel
+public class RankShopPanel : ItemShopPanel
 {
     private static RankShopPanel instance;
     public static RankShopPanel GetInstance()
@@ -17,18 +15,8 @@ public class RankShopPanel : GPanel
         return instance;
     }
 
-    public List<ItemShopIcon> iconlist = new List<ItemShopIcon>();
-
-    public override void Show(bool show)
+    public RankShopPanel() : base("RankShopPanel", ShopType.RankShop)
     {
-        if (show)
-        {
-            Open("main", "RankShopPanel");
-        }
-        else
-        {
-            Dispose();
-        }
     }
 
     public override void Init(GComponent c)
@@ -36,35 +24,5 @@ public class RankShopPanel : GPanel
         base.Init(c);
         RankInfo rank = GameManager.localdata.ranks[GameManager.savedata.account.rank - 1];
         gcom.GetChild("rank").text = "段位折扣：" + rank.discount + "%";
-        iconlist.Clear();
-        GComponent listcom = gcom.GetChild("list").asCom;
-        List<TVBtnG> btns = new List<TVBtnG>();
-        List<ShopSave> shoplist = GameManager.savedata.rankshoplist;
-        for (int i = 0; i < shoplist.Count; i++)
-        {
-            GComponent iconcom = UIPackage.CreateObject("main", "ItemShopIcon").asCom;
-            listcom.AddChild(iconcom);
-            iconcom.SetPosition(i % 4 * 220, i / 4 * 260, 0);
-            ItemShopIcon icon = new ItemShopIcon();
-            icon.Index = i;
-            icon.Init(iconcom);
-            icon.Refresh(shoplist[i], ShopType.RankShop);
-            iconlist.Add(icon);
-            btns.Add(UIManager.GetInstance().AddTvBtnG(iconcom));
-        }
-        GObject backBtn = gcom.GetChild("backBtn");
-        backBtn.onClick.Add(() => Show(false));
-        SetControl(btns, 4, backBtn);
-    }
-
-    /// <summary>
-    /// 买了东西后刷新各格子(能不能买)
-    /// </summary>
-    public void Refresh()
-    {
-        for (int i = 0; i < iconlist.Count; i++)
-        {
-            iconlist[i].Refresh(iconlist[i].shopSave, ShopType.RankShop);
-        }
     }
 }

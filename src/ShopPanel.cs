@@ -35,24 +35,16 @@ public class ShopPanel : GPanel
     {
         base.Init(c);
         iconlist.Clear();
-        GComponent listcom = gcom.GetChild("list").asCom;
-        List<TVBtnG> btns = new List<TVBtnG>();
         List<PayProp> proplist = GSDKpay.GetInstance().myPayPropList;
-        for (int i = 0; i < proplist.Count; i++)
+        SetIconGrid("ShopIcon", proplist.Count, 3, 300, 320, (i, iconcom) =>
         {
-            GComponent iconcom = UIPackage.CreateObject("main", "ShopIcon").asCom;
-            listcom.AddChild(iconcom);
-            iconcom.SetPosition(i % 3 * 300, i / 3 * 320, 0);
             ShopIcon icon = new ShopIcon();
             //第几个计费点(从1开始)，第3个和第6个有赠送
             icon.Index = i + 1;
             icon.Init(iconcom);
             icon.Refresh(proplist[i]);
             iconlist.Add(icon);
-            btns.Add(UIManager.GetInstance().AddTvBtnG(iconcom));
-        }
-        GObject backBtn = gcom.GetChild("backBtn");
-        backBtn.onClick.Add(() => Show(false));
-        SetControl(btns, 3, backBtn);
+            return UIManager.GetInstance().AddTvBtnG(iconcom);
+        });
     }
 }

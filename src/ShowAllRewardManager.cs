@@ -57,11 +57,9 @@ public class ShowAllRewardManager : GPanel
             itemlist.Add(item);
             Debug.Log("获得：" + rewardlist[i].rewarddata.GetName() + " x" + rewardlist[i].rewarddata.count);
         }
-        GObject okBtn = gcom.GetChild("okBtn");
-        okBtn.onClick.Add(Close);
         List<TVBtnG> btns = new List<TVBtnG>();
-        btns.Add(UIManager.GetInstance().AddTvBtnG(okBtn));
-        SetControl(btns, 1, okBtn);
+        btns.Add(AddButton("okBtn", Close));
+        SetControl(btns, 1, gcom.GetChild("okBtn"));
     }
 
     IEnumerator AutoClose()

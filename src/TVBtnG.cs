@@ -33,8 +33,6 @@ public class TVBtnG : MonoBehaviour
     //是否正被选中(显示焦点)
     public bool ischoose;
 
-    ControlUITVG myControlUITV;
-
     public void SetBtnIndex(int x, int y, int index)
     {
         IndexX = x;
@@ -44,7 +42,6 @@ public class TVBtnG : MonoBehaviour
 
     public void SetMyControlUITV(ControlUITVG control)
     {
-        myControlUITV = control;
     }
 
     /// <summary>

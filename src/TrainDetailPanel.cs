@@ -58,12 +58,10 @@ public class TrainDetailPanel : GPanel
             }
         }
 
-        GObject finishBtn = gcom.GetChild("finishBtn");
-        finishBtn.onClick.Add(OnFinish);
+        List<TVBtnG> btns = new List<TVBtnG>();
+        btns.Add(AddButton("finishBtn", OnFinish));
         GObject backBtn = gcom.GetChild("backBtn");
         backBtn.onClick.Add(OnBack);
-        List<TVBtnG> btns = new List<TVBtnG>();
-        btns.Add(UIManager.GetInstance().AddTvBtnG(finishBtn));
         SetControl(btns, 1, backBtn);
 
         gameObject.AddComponent<MonoComponent>().OnUpdate = UpdateTime;

@@ -27,11 +27,9 @@ public class UnlockSpAndAutoPanel : GPanel
     public override void Init(GComponent c)
     {
         base.Init(c);
-        GObject okBtn = gcom.GetChild("okBtn");
-        okBtn.onClick.Add(Close);
         List<TVBtnG> btns = new List<TVBtnG>();
-        btns.Add(UIManager.GetInstance().AddTvBtnG(okBtn));
-        SetControl(btns, 1, okBtn);
+        btns.Add(AddButton("okBtn", Close));
+        SetControl(btns, 1, gcom.GetChild("okBtn"));
     }
 
     private void Close()

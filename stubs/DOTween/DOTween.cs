@@ -19,7 +19,6 @@ namespace DG.Tweening
         internal float endValue;
         internal float duration;
         internal float delay;
-        internal Ease ease = Ease.OutQuad;
         internal object target;
         internal Action onComplete;
         internal float elapsed;
@@ -146,7 +145,6 @@ namespace DG.Tweening
 
         public static Tweener SetEase(this Tweener t, Ease ease)
         {
-            t.ease = ease;
             return t;
         }
 

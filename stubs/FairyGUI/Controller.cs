@@ -8,14 +8,12 @@ namespace FairyGUI
         public string name;
         private readonly int _pageCount;
         private int _selectedIndex;
-        public EventListener onChanged { get; private set; }
 
         internal Controller(string name, int pageCount, int selectedIndex)
         {
             this.name = name;
             _pageCount = pageCount;
             _selectedIndex = selectedIndex;
-            onChanged = new EventListener(this);
         }
 
         public int selectedIndex
@@ -27,12 +25,7 @@ namespace FairyGUI
                 {
                     throw new ArgumentOutOfRangeException("value", "controller " + name + " has " + _pageCount + " pages, index " + value);
                 }
-                if (_selectedIndex == value)
-                {
-                    return;
-                }
                 _selectedIndex = value;
-                onChanged.Call();
             }
         }
     }

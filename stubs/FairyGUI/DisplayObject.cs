@@ -30,12 +30,11 @@ namespace FairyGUI
         }
     }
 
-    // 图形：没有画面，只记下大小和画的椭圆颜色
+    // 图形：没有画面，只记下大小
     public class Shape : DisplayObject
     {
         public float width;
         public float height;
-        private Color fillColor;
 
         internal Shape(string name) : base(name)
         {
@@ -43,7 +42,6 @@ namespace FairyGUI
 
         public void DrawEllipse(Color color)
         {
-            fillColor = color;
         }
     }
 

@@ -1,46 +1,17 @@
-// Stand-in for FairyGUI (UI library, not served): event listeners (onClick, onPlayEnd, onChanged) and their callbacks.
-using System;
+// Stand-in for FairyGUI (UI library, not served): event listeners (onClick, onPlayEnd) and their callbacks.
 using System.Collections.Generic;
 
 namespace FairyGUI
 {
     public delegate void EventCallback0();
 
-    public delegate void EventCallback1(EventContext context);
-
-    public class EventContext
-    {
-        public object sender;
-    }
-
     public class EventListener
     {
-        private readonly object owner;
-        private readonly List<Delegate> callbacks = new List<Delegate>();
-
-        internal EventListener(object owner)
-        {
-            this.owner = owner;
-        }
+        private readonly List<EventCallback0> callbacks = new List<EventCallback0>();
 
         public void Add(EventCallback0 callback)
         {
             callbacks.Add(callback);
-        }
-
-        public void Add(EventCallback1 callback)
-        {
-            callbacks.Add(callback);
-        }
-
-        public void Remove(EventCallback0 callback)
-        {
-            callbacks.Remove(callback);
-        }
-
-        public void Remove(EventCallback1 callback)
-        {
-            callbacks.Remove(callback);
         }
 
         public void Clear()
@@ -50,21 +21,10 @@ namespace FairyGUI
 
         public void Call()
         {
-            // a callback may add, remove or clear while the list is being called: call the callbacks present now
-            Delegate[] now = callbacks.ToArray();
-            EventContext context = new EventContext();
-            context.sender = owner;
-            for (int i = 0; i < now.Length; i++)
+            // a callback may add or clear while the list is being called: call the callbacks present now
+            foreach (EventCallback0 c in callbacks.ToArray())
             {
-                EventCallback0 c0 = now[i] as EventCallback0;
-                if (c0 != null)
-                {
-                    c0();
-                }
-                else
-                {
-                    ((EventCallback1)now[i])(context);
-                }
+                c();
             }
         }
     }

@@ -11,11 +11,6 @@ namespace FairyGUI
         internal readonly List<Transition> transitions = new List<Transition>();
         public bool fairyBatching;
 
-        public int numChildren
-        {
-            get { return _children.Count; }
-        }
-
         // 有"title"子物体时，文字就是它的文字（按钮、标签、对话泡泡）
         public override string text
         {

@@ -12,8 +12,6 @@ namespace FairyGUI
         private float _z;
         private float _width;
         private float _height;
-        private float _pivotX;
-        private float _pivotY;
         private string _text;
         private string _icon;
 
@@ -27,7 +25,7 @@ namespace FairyGUI
 
         public GObject()
         {
-            onClick = new EventListener(this);
+            onClick = new EventListener();
             displayObject = CreateDisplayObject();
         }
 
@@ -129,8 +127,6 @@ namespace FairyGUI
 
         public void SetPivot(float xv, float yv)
         {
-            _pivotX = xv;
-            _pivotY = yv;
         }
 
         // 把本物体里的一点换到另一个物体的坐标里（都按左上角原点、向下为y，不算缩放旋转）

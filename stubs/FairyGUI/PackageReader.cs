@@ -51,7 +51,6 @@ namespace FairyGUI.Utils
         {
             PackageItem item = new PackageItem();
             item.owner = pkg;
-            item.name = name;
             item.type = type;
             pkg.items[name] = item;
             return item;

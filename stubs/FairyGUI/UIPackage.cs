@@ -86,7 +86,6 @@ namespace FairyGUI
         internal const string SoundType = "sound";
 
         internal UIPackage owner;
-        internal string name;
         internal string type;
         internal JsonElement description;
         internal NAudioClip sound;

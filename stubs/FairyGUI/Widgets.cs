@@ -80,7 +80,7 @@ namespace FairyGUI
 
         public GMovieClip()
         {
-            onPlayEnd = new EventListener(this);
+            onPlayEnd = new EventListener();
         }
 
         public bool playing

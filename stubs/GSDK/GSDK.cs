@@ -11,7 +11,6 @@ namespace GSDKUnityLib
         // 普通渠道名：没有任何渠道特有的分支
         public string GSDKChannelName = "default";
 
-        private Action<string> returnCheckOrder;
         private PayResultInfo nextPayResult;
 
         public bool IsInternalNetworkPlatform()
@@ -24,10 +23,9 @@ namespace GSDKUnityLib
             return false;
         }
 
-        // 补单回调：本平台不开补单，记下即可
+        // 补单回调：本平台不开补单，不会回调
         public void SetReturnCheckOrder(Action<string> callback)
         {
-            returnCheckOrder = callback;
         }
 
         // 价格单位为“货币”（元），价格以分计

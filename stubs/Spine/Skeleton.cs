@@ -7,7 +7,6 @@ namespace Spine
     {
         public SkeletonData data;
         public bool flipX;
-        internal Skin skin;
 
         public Skeleton(SkeletonData data)
         {

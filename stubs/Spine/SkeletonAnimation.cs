@@ -35,10 +35,6 @@ public class SkeletonAnimation : MonoBehaviour
         }
         SkeletonData data = skeletonDataAsset.GetSkeletonData(false);
         skeleton = new Skeleton(data);
-        if (!string.IsNullOrEmpty(initialSkinName))
-        {
-            skeleton.skin = data.FindSkin(initialSkinName);
-        }
         state = new AnimationState(skeletonDataAsset.GetAnimationStateData());
         if (!string.IsNullOrEmpty(AnimationName))
         {

@@ -59,7 +59,6 @@ public class SkeletonDataAsset : ScriptableObject
         if (stateData == null)
         {
             stateData = new AnimationStateData(GetSkeletonData(false));
-            stateData.DefaultMix = defaultMix;
         }
         return stateData;
     }

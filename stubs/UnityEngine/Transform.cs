@@ -68,16 +68,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         // a child by name, or a path "a/b" below this transform; inactive children too
         public Transform Find(string name)
         {
