@@ -10,6 +10,9 @@ public static class GameHost
 {
     public const float FrameTime = 0.02f;
 
+    //上一个测试的存档目录，下一次Boot时删掉
+    static string saveDir;
+
     /// <summary>
     /// 新引擎、临时存档目录、加GameManager跑一帧。prepare不为空时先写一个引导已完成的存档交给它改，游戏从主界面开始
     /// </summary>
@@ -29,7 +32,12 @@ public static class GameHost
         }
         UIControlG.IsOnGuideControl = false;
         Engine.AssetsPath = Path.Combine(RepoRoot(), "Assets");
-        Application.persistentDataPath = Directory.CreateTempSubdirectory("game-save-").FullName;
+        if (saveDir != null)
+        {
+            Directory.Delete(saveDir, true);
+        }
+        saveDir = Directory.CreateTempSubdirectory("game-save-").FullName;
+        Application.persistentDataPath = saveDir;
         UnityEngine.Random.InitState(1);
         if (prepare != null)
         {
