@@ -13,11 +13,9 @@ public class BattleResultPanel : GPanel
         GObject okBtn = gcom.GetChild("okBtn");
         okBtn.onClick.Add(Close);
         //伤害统计：这场战斗每个武将的伤害(HeroDamageUI)
-        GObject dpsBtn = gcom.GetChild("dpsBtn");
-        dpsBtn.onClick.Add(() => DpsPanel.GetInstance().Show(true));
         List<TVBtnG> btns = new List<TVBtnG>();
         btns.Add(UIManager.GetInstance().AddTvBtnG(okBtn));
-        btns.Add(UIManager.GetInstance().AddTvBtnG(dpsBtn));
+        btns.Add(AddButton("dpsBtn", () => DpsPanel.GetInstance().Show(true)));
         SetControl(btns, 2, okBtn);
     }
 

@@ -59,13 +59,11 @@ public class SpecialHeroStepPanel : GPanel
         materialitem.onclick = () => QuickGetPanel.GetInstance().Show(materialId);
         gcom.GetChild("need").text = (count >= materialNum ? "" : "[color=#FF0000]") + count + (count >= materialNum ? "" : "[/color]") + "/" + materialNum;
 
-        GObject stepBtn = gcom.GetChild("stepBtn");
-        stepBtn.onClick.Add(StepUp);
         GObject backBtn = gcom.GetChild("backBtn");
         backBtn.onClick.Add(Close);
         List<TVBtnG> btns = new List<TVBtnG>();
         btns.Add(materialitem.tvbtnG);
-        btns.Add(UIManager.GetInstance().AddTvBtnG(stepBtn));
+        btns.Add(AddButton("stepBtn", StepUp));
         SetControl(btns, 2, backBtn);
     }
 
