@@ -8,7 +8,8 @@ public static class AccountServer
 {
     private static HttpListener listener;
     private static Thread thread;
-    private static int lastID;
+    // 从启动时的毫秒数数起，前后几次启动不会发出同一个 id
+    private static long lastID = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
     // prefix 如 "http://127.0.0.1:8765/accountid"；主机总是 127.0.0.1，只听本机
     public static void Start(string prefix)
@@ -60,7 +61,7 @@ public static class AccountServer
 
             if (context.Request.HttpMethod == "GET")
             {
-                // 新账号 id：一个计数，不保存在任何地方
+                // 新账号 id：一个计数
                 byte[] body = Encoding.UTF8.GetBytes(Interlocked.Increment(ref lastID).ToString());
                 context.Response.ContentType = "text/plain; charset=utf-8";
                 context.Response.ContentLength64 = body.Length;

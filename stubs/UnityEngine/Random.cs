@@ -1,9 +1,9 @@
-// Stand-in for Unity's UnityEngine (the engine is not rebuilt): Random, seedable (fixed seed 0 until InitState).
+// Stand-in for Unity's UnityEngine (the engine is not rebuilt): Random, seeded differently on each start, as Unity's is; InitState makes a run repeatable.
 namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random rng = new System.Random(0);
+        static System.Random rng = new System.Random();
 
         public static void InitState(int seed)
         {
