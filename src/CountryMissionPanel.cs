@@ -50,27 +50,44 @@ public class CountryMissionPanel : GPanel
         });
     }
 
-    //可接的任务：按阵营和战力挑出空闲的武将派出去
+    //可接的任务：按阵营和战力挑出空闲且符合条件的武将派出去；完成的任务领奖励，换一个同难度的新任务
     void OnClickMission(MissionIcon icon)
     {
         CountryMissionSave save = icon.save;
+        CountryMissionInfo info = save.GetInfo();
         if (save.state == 1)
         {
             UIManager.GetInstance().Notice("任务进行中", 1);
             return;
         }
-        if (save.state != 0)
+        if (save.state == 2)
         {
-            UIManager.GetInstance().Notice(save.state == 2 ? "任务已完成" : "任务失败", 1);
+            List<RewardProcess> processlist = GameManager.GetInstance().ToGetReward(info.rewardList, false);
+            List<CountryMissionInfo> missions = GameManager.localdata.GetCountryMissionByDiff(info.difficulty);
+            save.infoID = missions[UnityEngine.Random.Range(0, missions.Count)].id;
+            save.state = 0;
+            save.heroIdList.Clear();
+            GameManager.savedata.saveCountryMission(save);
+            icon.Refresh(save);
+            UIManager.GetInstance().RefreshAccount();
+            ShowAllRewardManager.GetInstance().BeginShow(processlist, false, null, true);
             return;
         }
-        CountryMissionInfo info = save.GetInfo();
+        if (save.state != 0)
+        {
+            UIManager.GetInstance().Notice("任务失败", 1);
+            return;
+        }
         List<HeroSave> herolist = new List<HeroSave>(GameManager.savedata.herolist);
         herolist.Sort(new HeroComparerMissionSend(info.heroCamp));
         List<int> sendlist = new List<int>();
         for (int i = 0; i < herolist.Count && sendlist.Count < info.heroCount; i++)
         {
-            if (!GameManager.savedata.IsOnCountryMission(herolist[i].id) && !GameManager.savedata.IsOnTrain(herolist[i].id))
+            HeroInfo hero = herolist[i].GetInfo();
+            if (!GameManager.savedata.IsOnCountryMission(herolist[i].id) && !GameManager.savedata.IsOnTrain(herolist[i].id)
+                && (info.heroGender == Gender.NULL || hero.gender == info.heroGender)
+                && (info.heroQuality == Quality.NULL || hero.quality == info.heroQuality)
+                && (info.heroSoldierType == SoldierType.NULL || GameManager.localdata.GetSoldierInfo(hero.soldierid).type == info.heroSoldierType))
             {
                 sendlist.Add(herolist[i].id);
             }

@@ -76,6 +76,59 @@ public class CountryTests
         Assert.Equal(1, saved.countrymissionlist[1].state);
     }
 
+    // 派任务只派符合条件(兵种)的空闲武将，不够时提示且不派
+    [Fact]
+    public void MissionSendsOnlyHeroesThatMeetItsConditions()
+    {
+        GameHost.Boot(save =>
+        {
+            save.countrymissionlist[0].infoID = 3;
+            foreach (int id in new[] { 201, 203, 209, 202 })
+            {
+                save.AddHero(id).lv = id == 202 ? 1 : 50;
+            }
+        });
+        Click(MainMenu.GetInstance().gcom.GetChild("countryBtn"));
+        Click(CountryPanel.GetInstance().gcom.GetChild("missionBtn"));
+        MissionIcon icon = CountryMissionPanel.GetInstance().iconlist[0];
+        Assert.Equal("需要3名 弓兵 武将", icon.gcom.GetChild("conditiontext").text);
+        Click(icon.gcom);
+        Assert.Equal("空闲的武将不够3个！", NoticePanel.GetInstance().gcom.GetChild("text").text);
+        Assert.Equal(0, SaveData.Load().countrymissionlist[0].state);
+
+        GameManager.savedata.AddHero(303);
+        Click(icon.gcom);
+        CountryMissionSave sent = SaveData.Load().countrymissionlist[0];
+        Assert.Equal(1, sent.state);
+        Assert.Equal(new[] { 107, 202, 303 }, sent.heroIdList.OrderBy(id => id));
+    }
+
+    // 完成的任务点一下：奖励进存档一次，换成同难度的可接任务
+    [Fact]
+    public void FinishedMissionPaysOnceAndIsReplaced()
+    {
+        GameHost.Boot(save =>
+        {
+            save.countrymissionlist[0].infoID = 1;
+            save.countrymissionlist[0].state = 2;
+            save.countrymissionlist[0].heroIdList.Add(101);
+        });
+        int coin = GameManager.savedata.account.coin;
+        Click(MainMenu.GetInstance().gcom.GetChild("countryBtn"));
+        Click(CountryPanel.GetInstance().gcom.GetChild("missionBtn"));
+        MissionIcon icon = CountryMissionPanel.GetInstance().iconlist[0];
+        Click(icon.gcom);
+        Assert.Equal("铜钱", ShowAllRewardManager.GetInstance().itemlist[0].reward.GetName());
+        SaveData saved = SaveData.Load();
+        Assert.Equal(coin + 500, saved.account.coin);
+        Assert.Equal(0, saved.countrymissionlist[0].state);
+        Assert.Equal(1, saved.countrymissionlist[0].GetInfo().difficulty);
+        Assert.Equal(0, icon.GetControllerIndex("c1"));
+
+        Click(icon.gcom);
+        Assert.Equal(coin + 500, SaveData.Load().account.coin);
+    }
+
     // 城池按存档显示(被打过的烽火乱扰，打败的特殊城池不见了)；焦点到特殊城池上它的人开始说话
     [Fact]
     public void CitiesShowTheirSaveAndTheWatchedSpecialCityTalks()

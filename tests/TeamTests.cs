@@ -94,11 +94,11 @@ public class TeamTests
         ChooseHeroPanel.GetInstance().gcom.GetChild("backBtn").onClick.Call();
         TrainPanel.GetInstance().Show(false);
 
-        // 国家任务(HeroComparerMissionSend，蜀国3人)：没上阵的、本阵营的在前，按战力
+        // 国家任务(HeroComparerMissionSend，紫色蜀国3人)：紫色的武将里没上阵的、本阵营的在前，按战力
         MainMenu.GetInstance().gcom.GetChild("countryBtn").onClick.Call();
         CountryPanel.GetInstance().gcom.GetChild("missionBtn").onClick.Call();
         CountryMissionPanel.GetInstance().iconlist[2].onclick();
-        Assert.Equal(new List<int> { 203, 201, 210 }, GameManager.savedata.countrymissionlist[2].heroIdList);
+        Assert.Equal(new List<int> { 203, 109, 202 }, GameManager.savedata.countrymissionlist[2].heroIdList);
     }
     [Fact]
     public void DictionaryButtonChoosesAndOpensTheHerosEntry()
