@@ -19,6 +19,8 @@ public class AccountSave
     public int power;
     //累计充值(元)
     public int paycount;
+    //存档的日期，到了新的一天挑战次数和每日任务重新开始
+    public System.DateTime day;
 }
 
 /// <summary>

@@ -3,7 +3,7 @@ using FairyGUI;
 using UnityEngine;
 
 /// <summary>
-/// 游戏入口：读表、读档、支付初始化、加载UI包，然后进新手战斗或主界面
+/// 游戏入口：读表、读档(新的一天重新开始每日次数)、支付初始化、加载UI包，然后进新手战斗或主界面
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -36,6 +36,10 @@ public class GameManager : MonoBehaviour
         {
             savedata = SaveData.NewSave();
             savedata.Save();
+        }
+        else if (savedata.account.day < System.DateTime.Today)
+        {
+            savedata.NewDay();
         }
 
         GSDKpay.GetInstance().Init();

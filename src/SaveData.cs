@@ -72,6 +72,7 @@ public class SaveData
         }
         data.account.coin = 10000;
         data.account.diamond = 200;
+        data.account.day = DateTime.Today;
         data.RefreshShop();
         data.RefreshCountry();
         return data;
@@ -191,6 +192,41 @@ public class SaveData
                 countrymissionlist.Add(save);
             }
         }
+    }
+
+    /// <summary>
+    /// 新的一天：关卡挑战次数和每日任务进度清零，一座城池来抢我们(抢走打赢它能得的铜钱和能量，最多抢光)，写档
+    /// </summary>
+    public void NewDay()
+    {
+        account.day = DateTime.Today;
+        levellist.ForEach(l => l.challengeTimes = 0);
+        dailytaskprogress = new DailyTaskProgressSave();
+        if (countryfightlist.Count > 0)
+        {
+            CountryFightSave city = countryfightlist[UnityEngine.Random.Range(0, countryfightlist.Count)];
+            CountryFightRecordSave record = new CountryFightRecordSave();
+            record.id = countryfightrecordlist.Count + 1;
+            record.aiID = city.aiID;
+            record.fightTime = DateTime.Now;
+            foreach (Reward r in GameManager.localdata.GetCountryMineInfo(city.lv).rewardList)
+            {
+                if (r.type == RewardType.Coin)
+                {
+                    record.robbedCoin += r.count;
+                }
+                else if (r.type == RewardType.Power)
+                {
+                    record.robbedPower += r.count;
+                }
+            }
+            record.robbedCoin = Math.Min(record.robbedCoin, account.coin);
+            record.robbedPower = Math.Min(record.robbedPower, account.power);
+            account.coin -= record.robbedCoin;
+            account.power -= record.robbedPower;
+            countryfightrecordlist.Add(record);
+        }
+        Save();
     }
 
     //-------------------引导

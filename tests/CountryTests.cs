@@ -76,6 +76,67 @@ public class CountryTests
         Assert.Equal(1, saved.countrymissionlist[1].state);
     }
 
+    // 新的一天：关卡次数(快速获得列表上)和每日任务清零；同一天的存档不变，也没有人来抢
+    [Fact]
+    public void NewDayResetsChallengesAndDailyCounters()
+    {
+        GameHost.Boot(save =>
+        {
+            save.GetLevelSave(4).star = 1;
+            save.GetLevelSave(5).challengeTimes = 3;
+            save.dailytaskprogress.arenavictory = 2;
+            save.account.day = DateTime.Today.AddDays(-1);
+            save.AddSpecialHero(1);
+            save.GetSpecialHeroSave(1).lv = 10;
+        });
+        Click(MainMenu.GetInstance().gcom.GetChild("specialBtn"));
+        Click(SpecialHeroPanel.GetInstance().uilist[0].gcom.GetChild("buttonBg"));
+        Click(SpecialHeroStepPanel.GetInstance().materialitem.gcom);
+        Assert.Equal("剩余次数：3/3", QuickGetPanel.GetInstance().levellist[0].gcom.GetChild("challengeTimes").text);
+        SaveData saved = SaveData.Load();
+        Assert.Equal(0, saved.dailytaskprogress.arenavictory);
+        Assert.Equal(DateTime.Today, saved.account.day);
+
+        GameHost.Boot(save =>
+        {
+            save.GetLevelSave(5).challengeTimes = 3;
+            save.dailytaskprogress.arenavictory = 2;
+        });
+        saved = SaveData.Load();
+        Assert.Equal(3, saved.GetLevelSave(5).challengeTimes);
+        Assert.Equal(2, saved.dailytaskprogress.arenavictory);
+        Assert.Empty(saved.countryfightrecordlist);
+    }
+
+    // 新的一天一座城池来抢(最多抢光)：战报里有这一条，反击打赢拿回被抢的铜钱和能量
+    [Fact]
+    public void NewDayRobberyShowsInHistoryAndBeatBackPaysItBack()
+    {
+        GameHost.Boot(save =>
+        {
+            save.account.day = DateTime.Today.AddDays(-1);
+            save.account.power = 5;
+            save.herolist.ForEach(h => h.lv = 30);
+        });
+        CountryFightRecordSave record = SaveData.Load().countryfightrecordlist.Single();
+        CountryFightSave city = GameManager.savedata.countryfightlist.Find(c => c.aiID == record.aiID);
+        Assert.Equal(GameManager.localdata.GetCountryMineInfo(city.lv).rewardList[0].count, record.robbedCoin);
+        Assert.Equal(5, record.robbedPower);
+        Assert.Equal(10000 - record.robbedCoin, GameManager.savedata.account.coin);
+        Assert.Equal(0, GameManager.savedata.account.power);
+
+        Click(MainMenu.GetInstance().gcom.GetChild("countryBtn"));
+        Click(CountryPanel.GetInstance().gcom.GetChild("historyBtn"));
+        FightRecordItem item = CountryHistoryPanel.GetInstance().itemlist.Single();
+        Assert.Equal(record.GetAiInfo().name, item.gcom.GetChild("nametext").text);
+        Click(item.gcom);
+        Assert.True(GameHost.RunUntil(() => BattleWinCountryPanel.GetInstance().transform != null, 150));
+        SaveData saved = SaveData.Load();
+        Assert.Equal(10000, saved.account.coin);
+        Assert.Equal(5, saved.account.power);
+        Assert.Equal(1, saved.countryfightrecordlist[0].recordType);
+    }
+
     // 派任务只派符合条件(兵种)的空闲武将，不够时提示且不派
     [Fact]
     public void MissionSendsOnlyHeroesThatMeetItsConditions()
