@@ -44,6 +44,11 @@ public class BattleResultPanel : GPanel
         LevelSave save = GameManager.savedata.GetLevelSave(BattleManager.GetInstance().currentlevel.id);
         save.star = Mathf.Max(save.star, star);
         save.challengeTimes++;
+        //打赢UnlockLevel[0]：大能命星的上阵位开启
+        if (save.id == GameManager.GetInstance().UnlockLevel[0] && GameManager.savedata.account.guide[1] == 0)
+        {
+            GameManager.savedata.account.guide[1] = 1;
+        }
         GameManager.savedata.Save();
     }
 

@@ -25,6 +25,12 @@ public class CountryMissionPanel : GPanel
         if (show)
         {
             Open("main", "CountryMissionPanel");
+            //打赢UnlockLevel[1]后第一次打开：国家任务的引导
+            if (GameManager.savedata.account.guide[2] == 0 && GameManager.savedata.levellist.Exists(l => l.id == GameManager.GetInstance().UnlockLevel[1] && l.star > 0))
+            {
+                GuideCountry.GetInstance().StartAt(GameManager.savedata.account.guidestep[2]);
+                iconlist[0].Refresh(iconlist[0].save);
+            }
         }
         else
         {

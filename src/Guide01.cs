@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using FairyGUI;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +14,7 @@ public class Guide01 : GuideBase
         {
             instance = new Guide01();
             instance.guideIndex = 0;
+            instance.comName = "guide01";
             instance.pageindex = GameManager.savedata.account.guidestep[0];
             instance.guideOver = GameManager.savedata.account.guide[0] > 0 || instance.pageindex >= 2;
             instance.skillOver = instance.guideOver;
@@ -31,22 +30,6 @@ public class Guide01 : GuideBase
     public void SetSkillIndex(int i)
     {
         skillIndex = i;
-    }
-
-    public override void Show(bool b)
-    {
-        if (b)
-        {
-            GComponent c = UIPackage.CreateObject("Lib", "guide01").asCom;
-            Init(c);
-            c.MakeFullScreen();
-            GRoot.inst.AddChild(c);
-            guideTextList = GameManager.localdata.GetGuideText(0);
-        }
-        else
-        {
-            Dispose();
-        }
     }
 
     /// <summary>
@@ -86,23 +69,6 @@ public class Guide01 : GuideBase
                 bm.RefreshSpeed();
                 BattlePanel.GetInstance().skillbtnlist[skillIndex].OnClick();
                 break;
-        }
-    }
-
-    //显示下一页，打出这一页的引导文字
-    private void ShowPage()
-    {
-        if (transform == null)
-        {
-            Show(true);
-        }
-        UIControlG.IsOnGuideControl = true;
-        ShowNext(true);
-        GuideTextInfo info = pageindex < guideTextList.Count ? guideTextList[pageindex] : null;
-        current.AddTypingEffect(info);
-        if (info != null)
-        {
-            Debug.Log("引导：" + info.guideText);
         }
     }
 }

@@ -156,6 +156,43 @@ public class GuideBase: GPanelBase
         }
     }
 
+    //Lib包里引导的组件名，每一页一个子组件
+    protected string comName;
+
+    //显示引导的组件，读这个引导的文字(Guide表里 guideIndex*100 起的一组)
+    public override void Show(bool b)
+    {
+        if (b)
+        {
+            GComponent c = UIPackage.CreateObject("Lib", comName).asCom;
+            Init(c);
+            c.MakeFullScreen();
+            GRoot.inst.AddChild(c);
+            guideTextList = GameManager.localdata.GetGuideText(guideIndex * 100);
+        }
+        else
+        {
+            Dispose();
+        }
+    }
+
+    //显示下一页，打出这一页的引导文字
+    protected void ShowPage()
+    {
+        if (transform == null)
+        {
+            Show(true);
+        }
+        UIControlG.IsOnGuideControl = true;
+        ShowNext(true);
+        GuideTextInfo info = pageindex < guideTextList.Count ? guideTextList[pageindex] : null;
+        current.AddTypingEffect(info);
+        if (info != null)
+        {
+            Debug.Log("引导：" + info.guideText);
+        }
+    }
+
     private void FixedUpdate()
     {
     }

@@ -72,6 +72,18 @@ public class BattleTests
         Assert.Equal(id > 1000 ? 1 : 0, save.dailytaskprogress.challengediffonce.Count);
     }
 
+    // 打赢UnlockLevel[0]：大能命星的上阵位开启
+    [Fact]
+    public void WinningTheUnlockLevelOpensTheSpecialHeroSlots()
+    {
+        Boot(30);
+        Fight(GameManager.GetInstance().UnlockLevel[0]);
+        Finish(BattleWinNoStarPanel.GetInstance());
+        Assert.Equal(1, SaveData.Load().account.guide[1]);
+        MainMenu.GetInstance().gcom.GetChild("teamBtn").onClick.Call();
+        Assert.Equal(2, TeamPanel.GetInstance().teambtnlist[6].GetControllerIndex("lock"));
+    }
+
     [Fact]
     public void LevelLoseLeavesTheLevelUncleared()
     {

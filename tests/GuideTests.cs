@@ -106,4 +106,44 @@ public class GuideTests
         GameHost.Press(KeyCode.Return);
         Assert.True(Application.quitRequested);
     }
+
+    // 打赢UnlockLevel[1]后第一次打开国家任务：说明，指着第一个任务派出(只剩10秒)，完成后最后一页，关掉后不再引导
+    [Fact]
+    public void CountryGuideSendsTheFirstMissionForTenSecondsOnce()
+    {
+        GameHost.Boot(save => { });
+        GameManager.savedata.GetLevelSave(GameManager.GetInstance().UnlockLevel[1]).star = 1;
+        MainMenu.GetInstance().gcom.GetChild("countryBtn").onClick.Call();
+        CountryPanel.GetInstance().gcom.GetChild("missionBtn").onClick.Call();
+        GuideCountry guide = GuideCountry.GetInstance();
+        MissionIcon icon = CountryMissionPanel.GetInstance().iconlist[0];
+        Assert.Equal("10秒钟", icon.gcom.GetChild("timetext").text);
+        for (int page = 0; page < 3; page++)
+        {
+            Assert.True(GameHost.RunUntil(() => guide.current.transform != null && guide.current.canDo && guide.current.gcom.GetChild("ContinueBtn").visible, 5));
+            Assert.Equal(guide.guideTextList[page].guideText, guide.current.gcom.GetChild("title").text);
+            Assert.Equal(page, SaveData.Load().account.guidestep[2]);
+            if (page == 1)
+            {
+                Assert.Equal((Vector3)icon.gcom.TransformPoint(Vector2.zero, guide.current.gcom), guide.current.gcom.GetChild("mask").asCom.GetChild("graph").position);
+            }
+            GameHost.Press(KeyCode.Return);
+            if (page == 1)
+            {
+                Assert.Equal(1, icon.save.state);
+                Assert.Matches("00:00:(09|10)", icon.gcom.GetChild("bar").asCom.GetChild("text").text);
+                GameHost.Step(1);
+                Assert.Null(guide.current.transform);
+                icon.save.beginTime = icon.save.beginTime.AddSeconds(-10);
+            }
+        }
+        Assert.True(guide.guideOver);
+        Assert.False(UIControlG.IsOnGuideControl);
+        Assert.Equal(1, SaveData.Load().account.guide[2]);
+        Assert.Equal(2, SaveData.Load().countrymissionlist[0].state);
+
+        CountryMissionPanel.GetInstance().Show(false);
+        CountryPanel.GetInstance().gcom.GetChild("missionBtn").onClick.Call();
+        Assert.Null(guide.transform);
+    }
 }
