@@ -202,30 +202,27 @@ public class SaveData
         account.day = DateTime.Today;
         levellist.ForEach(l => l.challengeTimes = 0);
         dailytaskprogress = new DailyTaskProgressSave();
-        if (countryfightlist.Count > 0)
+        CountryFightSave city = countryfightlist[UnityEngine.Random.Range(0, countryfightlist.Count)];
+        CountryFightRecordSave record = new CountryFightRecordSave();
+        record.id = countryfightrecordlist.Count + 1;
+        record.aiID = city.aiID;
+        record.fightTime = DateTime.Now;
+        foreach (Reward r in GameManager.localdata.GetCountryMineInfo(city.lv).rewardList)
         {
-            CountryFightSave city = countryfightlist[UnityEngine.Random.Range(0, countryfightlist.Count)];
-            CountryFightRecordSave record = new CountryFightRecordSave();
-            record.id = countryfightrecordlist.Count + 1;
-            record.aiID = city.aiID;
-            record.fightTime = DateTime.Now;
-            foreach (Reward r in GameManager.localdata.GetCountryMineInfo(city.lv).rewardList)
+            if (r.type == RewardType.Coin)
             {
-                if (r.type == RewardType.Coin)
-                {
-                    record.robbedCoin += r.count;
-                }
-                else if (r.type == RewardType.Power)
-                {
-                    record.robbedPower += r.count;
-                }
+                record.robbedCoin += r.count;
             }
-            record.robbedCoin = Math.Min(record.robbedCoin, account.coin);
-            record.robbedPower = Math.Min(record.robbedPower, account.power);
-            account.coin -= record.robbedCoin;
-            account.power -= record.robbedPower;
-            countryfightrecordlist.Add(record);
+            else if (r.type == RewardType.Power)
+            {
+                record.robbedPower += r.count;
+            }
         }
+        record.robbedCoin = Math.Min(record.robbedCoin, account.coin);
+        record.robbedPower = Math.Min(record.robbedPower, account.power);
+        account.coin -= record.robbedCoin;
+        account.power -= record.robbedPower;
+        countryfightrecordlist.Add(record);
         Save();
     }
 
