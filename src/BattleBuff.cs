@@ -192,7 +192,6 @@ public class BattleBuff  {
             case BuffType.CRITALUP:
             case BuffType.CRITALDMGUP:
             case BuffType.DODGEUP:
-            case BuffType.BURN:
             case BuffType.SP:
             case BuffType.MORETARGER:
             case BuffType.STUNPER:
@@ -205,6 +204,7 @@ public class BattleBuff  {
             case BuffType.ATTSPEEDDOWN:
             case BuffType.RECOVERDOWN:
             case BuffType.POISON:
+            case BuffType.BURN:
             case BuffType.MISS:
             case BuffType.STUN:
                 return true;

@@ -29,6 +29,8 @@ public class BattleManager
     public bool auto;
     private bool StartFighting;
     private MonoComponent mono;
+    //背景变回白色的协程，放技能时停掉
+    private Coroutine bganim;
     private static BattleManager _instance;
     public BattleManager()
     {
@@ -1793,11 +1795,14 @@ public class BattleManager
                 bglist[i].color = new Color(68f / 255f, 68f / 255f, 68f / 255f);
             }
 
-            mono.StopCoroutine(BGAnim());
+            if (bganim != null)
+            {
+                mono.StopCoroutine(bganim);
+            }
         }
         else
         {
-            mono.StartCoroutine(BGAnim());
+            bganim = mono.StartCoroutine(BGAnim());
         }
     }
 

@@ -982,7 +982,10 @@ public class Hero : Role
                     {
                         if (list[i].IsHero())
                         {
-                            list2.Add((Hero) list[i]);
+                            if (list2.Contains((Hero) list[i]) == false)
+                            {
+                                list2.Add((Hero) list[i]);
+                            }
                         }
                         else
                         {

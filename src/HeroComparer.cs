@@ -428,7 +428,7 @@ public class HeroComparerRecoverHp : IComparer<Hero>
         }
         else
         {
-            return -1;
+            return 0;
         }
     }
 

@@ -401,6 +401,7 @@ public class Role : MonoBehaviour
                 SetAniamtion(deadanim, true, false);
                 dead = true;
                 attribute.sp = 0;
+                return true;
             }
             else
             {

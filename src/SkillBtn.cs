@@ -70,7 +70,7 @@ public class SkillBtn : GPanelBase
     }
     public void OnClick()
     {
-        if (Guide01.GetInstance().skillOver && BattleManager.GetInstance().battleprogress == BattleProgress.FIGHTING && hero.attribute.GetSpPercent() >= 100 && hero.attribute.GetHpPercent() > 0 && hero.UseSkill())
+        if (Guide01.GetInstance().skillOver && BattleManager.GetInstance().battleprogress == BattleProgress.FIGHTING && hero != null && hero.attribute.GetSpPercent() >= 100 && hero.attribute.GetHpPercent() > 0 && hero.UseSkill())
         {
             if (fxObj.GetComponent<ParticaleAnimator>() != null)
             {

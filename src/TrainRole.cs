@@ -225,7 +225,7 @@ public class TrainRole
         objc.text = s;
         objc.displayObject.gameObject.AddComponent<WaitDispose>().StartDispose(objc, sec);
         talkCom = objc.asCom;
-        talkCom.position = UIControlG.GetInstance().UIToUIPoint(skeleton.transform.FindChild("hp").position, MainMenu.GetInstance().gcom);
+        talkCom.position = UIControlG.GetInstance().UIToUIPoint(skeleton.transform.FindChild("hp").position, TrainDetailPanel.GetInstance().gcom);
     }
     public float getAnimationLength(string n)
     {

@@ -39,7 +39,7 @@ public class TrainWeapon : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1f);
-        while (sr.color.a > 0)
+        while (sr.color.a > 0.01f)
         {
             sr.color = Color.Lerp(sr.color, new Color(1, 1, 1, 0), Time.deltaTime * 2);
             yield return new WaitForFixedUpdate();

@@ -153,6 +153,7 @@ public class BattleRulesTests
         bm.AddBuf(me, BuffType.ATTDOWN, 50, 9, foe);
         bm.AddBuf(me, BuffType.ATTUP, 20, 9, foe);
         bm.AddBuf(me, BuffType.STUN, 0, 9, foe);
+        bm.AddBuf(me, BuffType.BURN, 10, 9, foe);
         Assert.Equal(att * 0.7f, f.GetAtt(), 1);
         bm.AddBuf(foe, BuffType.CLEARDEBUFF, 0, 0, foe);
         Assert.False(f.Stun);

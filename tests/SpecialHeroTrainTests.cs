@@ -163,7 +163,7 @@ public class SpecialHeroTrainTests
         Assert.StartsWith("夏侯惇 Lv.1 → Lv.", TrainDetailPanel.GetInstance().gcom.GetChild("heroName").text);
     }
 
-    // 训练场上张辽的弓兵射箭：箭飞到左边190像素处
+    // 训练场上张辽的弓兵射箭：箭飞到左边190像素处，淡出后销毁
     [Fact]
     public void BowSoldierArrowReachesItsTarget()
     {
@@ -189,5 +189,6 @@ public class SpecialHeroTrainTests
         Assert.True(GameHost.RunUntil(() => Vector3.Distance(arrow.gobj.position, arrow.targetpos) <= 10, 1));
         GameHost.Step(2);
         Assert.True(arrow.GetComponentInChildren<SpriteRenderer>().color.a < 1);
+        Assert.True(GameHost.RunUntil(() => arrow.gobj.isDisposed, 5));
     }
 }
