@@ -29,7 +29,7 @@ public class Card
 			{
 			if (DOTween.IsTweening(this))
 			{
-				DOTween.Kill(this);
+				DOTween.Kill(this, true);
 			}
 			_front.visible = value;
 			_back.visible = !value;

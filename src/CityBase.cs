@@ -96,14 +96,16 @@ public class City:CityBase
 		if (fightsave.bad == 0)
 		{
 			SetControllerState("c1", 0);
-			point.asCom.GetController("c1").selectedIndex = 0;
+			if (point != null)
+				point.asCom.GetController("c1").selectedIndex = 0;
 			//安然无恙
 
 		}
 		else
 		{
 			SetControllerState("c1", 1);
-			point.asCom.GetController("c1").selectedIndex = 1;
+			if (point != null)
+				point.asCom.GetController("c1").selectedIndex = 1;
 			//烽火乱扰
 			float fx_size = 12;
 			switch (levelc)
@@ -351,7 +353,7 @@ public class SpecialCity : CityBase
 		if (mustID == -1)
 		{
 			//随便给个级别
-			if (citytype == 3)
+			if (specialfightsave.GetInfo().type == 3)
 			{
 				roleIndex = 1;
 				if (UnityEngine.Random.Range(0, 2) == 0)

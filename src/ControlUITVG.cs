@@ -382,7 +382,7 @@ public class ControlUITVG : MonoBehaviour
 
     private void onClickAnyKeyBtn()
     {
-        if (nowBtn && nowBtn.IsAnyKey && backBtn.gobj.displayObject.gameObject.activeSelf)
+        if (nowBtn && nowBtn.IsAnyKey && backBtn != null && backBtn.gobj.displayObject.gameObject.activeSelf)
         {
             nowBtn.SendMessage("OnClick");
         }
@@ -403,7 +403,7 @@ public class ControlUITVG : MonoBehaviour
 
         bool ConfirmClick = false;
 
-        if (nowBtn && nowBtn.IsAnyKey && backBtn.gobj.displayObject.gameObject.activeSelf)
+        if (nowBtn && nowBtn.IsAnyKey && backBtn != null && backBtn.gobj.displayObject.gameObject.activeSelf)
         {
             onClickAnyKeyBtn();
             ConfirmClick = true;
@@ -831,7 +831,8 @@ public class ControlUITVG : MonoBehaviour
                     {
                         if (nowBtn != buttons2v[nowY, nowX])
                         {
-                            nowBtn.Choose(false, true);
+                            if (nowBtn)
+                                nowBtn.Choose(false, true);
                             nowBtn = buttons2v[nowY, nowX];
                             nowBtn.Choose(true, true);
                         }
@@ -888,7 +889,8 @@ public class ControlUITVG : MonoBehaviour
         {
             if (nowBtn != buttons2v[nowY, nowX])
             {
-                nowBtn.Choose(false, true);
+                if (nowBtn)
+                    nowBtn.Choose(false, true);
                 nowBtn = buttons2v[nowY, nowX];
                 nowBtn.Choose(true, true);
             }
@@ -1258,7 +1260,7 @@ public class ControlUITVG : MonoBehaviour
         {
             int more = 1;
             if (nowY + 1 < buttons2v.GetLength(0))
-                for (; nowX - more > 0; more++)
+                for (; nowX - more >= 0; more++)
                 {
                     if (buttons2v[nowY + 1, nowX - more] && buttons2v[nowY + 1, nowX - more].isActiveAndEnabled && buttons2v[nowY + 1, nowX - more].canchoose)
                     {

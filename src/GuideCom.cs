@@ -82,8 +82,12 @@ public class GuideCom : GPanelBase
         hole.visible = true;
         drag.position = pos;
         gcom.GetChild("ContinueBtn").position = pos;
-        gcom.GetChild("ContinueBtn").width = _width;
-        gcom.GetChild("ContinueBtn").height = _height;
+        if (_width > 0) {
+            gcom.GetChild("ContinueBtn").width = _width;
+        }
+        if (_height > 0) {
+            gcom.GetChild("ContinueBtn").height = _height;
+        }
         if (size != -1) {
             mask.GetTransition("t" + size).Play(() => {
                 drag.visible = true;
@@ -129,6 +133,7 @@ public class GuideCom : GPanelBase
         canDo = false;
         if (typer == null) {
             Debug.Log("没有typer");
+            canDo = true;
             return;
         }
         typer.StartType(text, () => {

@@ -47,12 +47,18 @@ public class ItemShopIcon : GPanelBase
             iteminfo.rewardType == RewardType.Chest && GameManager.localdata.GetChestById(shopSave.itemID).chestType == ChestType.Material
             )
             gcom.GetChild("recommand").visible = false;
+        else
+            gcom.GetChild("recommand").visible = true;
 
         reward = new Reward(iteminfo.rewardType, shopSave.itemID, shopSave.count);
 
         if (iteminfo.rewardType == RewardType.HeroPiece || iteminfo.rewardType == RewardType.EquipPiece)
         {
             gcom.GetChild("item").asCom.GetController("c2").selectedIndex = 1;
+        }
+        else
+        {
+            gcom.GetChild("item").asCom.GetController("c2").selectedIndex = 0;
         }
 
         gcom.GetChild("item").asCom.GetController("quality").selectedIndex = (int)reward.GetQuality();

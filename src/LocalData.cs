@@ -1619,6 +1619,8 @@ public class LocalData
 			if (time >= heroupdateinfos[i].time) {
 				time -= heroupdateinfos[i].time;
 				targetlevel++;
+			} else {
+				break;
 			}
 		}
 		return targetlevel;
@@ -1768,7 +1770,7 @@ public class LocalData
 		if (rewardType == RewardType.Material || rewardType == RewardType.Chest) {
 			for(int i = 0;i<mysteryitemlist.Count;i++)
 			{
-				if (mysteryitemlist[i].itemID == materialID) {
+				if (mysteryitemlist[i].itemID == materialID && mysteryitemlist[i].rewardType == rewardType) {
 					return mysteryitemlist[i];
 				}
 			}

@@ -83,7 +83,7 @@ public class Typer : MonoComponent
                 {
                     if (typer[i].Equals('<'))
                     {
-                        while (!typer[i].Equals('>'))
+                        while (i + 1 < typer.Length && !typer[i].Equals('>'))
                         {
                             builder.Append(typer[i]);
                             i++;
@@ -187,8 +187,6 @@ public class Typer : MonoComponent
             }
             else
             {
-                if (finishAction != null)
-                    finishAction();
                 startType = false;
                 finish = true;
                 if (continueBtn != null)
@@ -198,6 +196,8 @@ public class Typer : MonoComponent
                     else
                         continueBtn.alpha = 1;
                 }
+                if (finishAction != null)
+                    finishAction();
             }
         }
     }

@@ -48,6 +48,10 @@ public class CountryTests
         GameHost.Press(KeyCode.Escape);
         Assert.Null(LevelDetailPanel.GetInstance().transform);
         Assert.True(quick.gcom.visible);
+
+        //表里没有的材料：照样打开，没有关卡掉落
+        quick.Show(99);
+        Assert.Equal("暂时没有关卡掉落这种材料", quick.gcom.GetChild("tips").text);
     }
 
     [Fact]

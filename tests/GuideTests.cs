@@ -38,6 +38,21 @@ public class GuideTests
         Assert.True(shown.Count >= 5);
         Assert.True(page.canDo);
         Assert.True(page.gcom.GetChild("ContinueBtn").visible);
+
+        //打完一句接着打下一句
+        page.AddTypingEffect(new GuideTextInfo { guideText = "一", pos = 0, heroID = 101 }, () =>
+            page.AddTypingEffect(new GuideTextInfo { guideText = "二", pos = 0, heroID = 101 }, () => called++));
+        Assert.True(GameHost.RunUntil(() => called == 2, 3));
+        Assert.Equal("二", title.text);
+
+        //没有文字框的引导页：不打字，可以继续
+        GComponent c = UIPackage.CreateObject("Lib", "guidePage").asCom;
+        c.RemoveChild(c.GetChild("title"));
+        GRoot.inst.AddChild(c);
+        GuideCom untitled = new GuideCom();
+        untitled.Init(c);
+        untitled.AddTypingEffect(null);
+        Assert.True(untitled.canDo);
     }
 
     [Fact]

@@ -22,6 +22,16 @@ public class RemoteTests
         Assert.Same(btns[2], control.nowBtn);
         GameHost.Press(KeyCode.RightArrow);
         Assert.Same(btns[2], control.nowBtn);
+        //下一行只有第0列能选时下移到它
+        shop.iconlist[4].gcom.visible = false;
+        shop.iconlist[5].gcom.visible = false;
+        GameHost.Press(KeyCode.DownArrow);
+        Assert.Same(btns[3], control.nowBtn);
+        shop.iconlist[4].gcom.visible = true;
+        shop.iconlist[5].gcom.visible = true;
+        GameHost.Press(KeyCode.UpArrow);
+        GameHost.Press(KeyCode.RightArrow);
+        Assert.Same(btns[2], control.nowBtn);
         GameHost.Press(KeyCode.DownArrow);
         Assert.Same(btns[5], control.nowBtn);
         GameHost.Press(KeyCode.LeftArrow);
@@ -44,6 +54,25 @@ public class RemoteTests
         GameHost.Press(KeyCode.Escape);
         Assert.Null(shop.transform);
         Assert.Same(MainMenu.GetInstance().control, UIControlG.NowShowControlUITV);
+    }
+
+    //起点格子空着、面板没有返回键时，方向键照样移动焦点
+    [Fact]
+    public void KeysMoveWithAnEmptyStartCellOrWithoutABackButton()
+    {
+        GameHost.Boot(save => { });
+        MainMenu.GetInstance().gcom.GetChild("shopBtn").onClick.Call();
+        ControlUITVG control = ShopPanel.GetInstance().control;
+        List<TVBtnG> btns = control.buttons;
+        control.refreshButtonsTable(new List<TVBtnG> { null, btns[1], btns[2] }, 3, 3, 0, 0, 0);
+        Assert.Null(control.nowBtn);
+        GameHost.Press(KeyCode.RightArrow);
+        Assert.Same(btns[1], control.nowBtn);
+        btns[1].IsAnyKey = true;
+        control.backBtn = null;
+        GameHost.Step(0.2f);
+        GameHost.Press(KeyCode.RightArrow);
+        Assert.Same(btns[2], control.nowBtn);
     }
 
     [Fact]

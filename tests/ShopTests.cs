@@ -50,6 +50,15 @@ public class ShopTests
         Assert.True(box.gcom.GetChild("face").visible);
         Assert.True(UIControlG.CanResponseKeyControlUITV);
         Assert.Equal(diamond + 10, GameManager.savedata.account.diamond);
+
+        //翻牌中途直接设成翻开：翻牌做完，按键恢复
+        Card card = new Card();
+        card.Init(LuckDrawPanel.GetInstance().boxlist[2].gcom);
+        card.DoOpen(true);
+        Assert.False(UIControlG.CanResponseKeyControlUITV);
+        card.opened = true;
+        Assert.False(card.isOnTurn);
+        Assert.True(UIControlG.CanResponseKeyControlUITV);
     }
 
     [Fact]

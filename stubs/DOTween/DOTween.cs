@@ -86,8 +86,8 @@ namespace DG.Tweening
             return t;
         }
 
-        // kills, without completing them, the tweens whose target is targetOrId; returns how many
-        public static int Kill(object targetOrId)
+        // kills the tweens whose target is targetOrId (with complete, first sets their end value and calls OnComplete); returns how many
+        public static int Kill(object targetOrId, bool complete = false)
         {
             if (targetOrId == null)
             {
@@ -98,6 +98,10 @@ namespace DG.Tweening
             {
                 if (Equals(t.target, targetOrId))
                 {
+                    if (complete)
+                    {
+                        t.Advance(t.delay + t.duration);
+                    }
                     t.killed = true;
                     tweens.Remove(t);
                     count++;
