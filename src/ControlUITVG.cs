@@ -382,7 +382,7 @@ public class ControlUITVG : MonoBehaviour
 
     private void onClickAnyKeyBtn()
     {
-        if (nowBtn && nowBtn.IsAnyKey && backBtn != null && backBtn.gobj.displayObject.gameObject.activeSelf)
+        if (nowBtn && nowBtn.IsAnyKey && backBtn.gobj.displayObject.gameObject.activeSelf)
         {
             nowBtn.SendMessage("OnClick");
         }
