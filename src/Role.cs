@@ -17,6 +17,7 @@ public class Role : MonoBehaviour
     public Role target;
     public Role killer;
     MaterialPropertyBlock mpb;
+    Coroutine redflash;
     public SkeletonAnimation skeleton;
     public TeamType teamtype;
     public RoleType roletype;
@@ -348,7 +349,10 @@ public class Role : MonoBehaviour
             }
         }
 
-        StopCoroutine(changeMatColor(Color.red));
+        if (redflash != null)
+        {
+            StopCoroutine(redflash);
+        }
         if (!attribute.god)
         {
             CheckAddSp();
@@ -411,7 +415,7 @@ public class Role : MonoBehaviour
         }
         else
         {
-            StartCoroutine(changeMatColor(Color.red));
+            redflash = StartCoroutine(changeMatColor(Color.red));
         }
         return false;
     }
