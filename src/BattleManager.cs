@@ -113,33 +113,33 @@ public class BattleManager
 
     private List<Role> AllRoleList()
     {
-        List<Role> tempssss = new List<Role>();
+        List<Role> rolelist = new List<Role>();
         for (int i = 0; i < herolist.Count; i++)
         {
             if (herolist[i].attribute.hp > 0)
             {
-                tempssss.Add(herolist[i]);
+                rolelist.Add(herolist[i]);
             }
             foreach (var item in herolist[i].soldierlist)
             {
-                tempssss.Add(item);
+                rolelist.Add(item);
             }
 
         }
-        return tempssss;
+        return rolelist;
     }
     private void SortRole()
     {
-        List<Role> litttt = new List<Role>();
+        List<Role> rolelist = new List<Role>();
         for (int i = 0; i < herolist.Count; i++)
         {
             if (herolist[i].attribute.hp > 0)
             {
-                litttt.Add(herolist[i]);
+                rolelist.Add(herolist[i]);
             }
             foreach (var item in herolist[i].soldierlist)
             {
-                litttt.Add(item);
+                rolelist.Add(item);
             }
 
         }
@@ -147,47 +147,47 @@ public class BattleManager
         {
             if (deadherolist[i].skeleton != null)
             {
-                litttt.Add(deadherolist[i]);
+                rolelist.Add(deadherolist[i]);
             }
             foreach (var item in deadherolist[i].soldierlist)
             {
-                litttt.Add(item);
+                rolelist.Add(item);
             }
         }
 
-        for (int i = 0; i < litttt.Count; i++)
+        for (int i = 0; i < rolelist.Count; i++)
         {
-            for (int j = 0; j < litttt.Count - 1 - i; j++)
+            for (int j = 0; j < rolelist.Count - 1 - i; j++)
             {
-                if (litttt[j].transform.position.y < litttt[j + 1].transform.position.y)
+                if (rolelist[j].transform.position.y < rolelist[j + 1].transform.position.y)
                 {
-                    Role temp = litttt[j + 1];
-                    litttt[j + 1] = litttt[j];
-                    litttt[j] = temp;
+                    Role temp = rolelist[j + 1];
+                    rolelist[j + 1] = rolelist[j];
+                    rolelist[j] = temp;
                 }
             }
         }
-        int tempint = 0;
-        for (int i = 0; i < litttt.Count; i++)
+        int order = 0;
+        for (int i = 0; i < rolelist.Count; i++)
         {
             if (i > 0)
             {
-                float dis = Mathf.Abs(litttt[i - 1].transform.position.y - litttt[i].transform.position.y);
+                float dis = Mathf.Abs(rolelist[i - 1].transform.position.y - rolelist[i].transform.position.y);
                 if (dis > 0.5f)
                 {
-                    litttt[i].skeleton.GetComponent<MeshRenderer>().sortingOrder = tempint;
+                    rolelist[i].skeleton.GetComponent<MeshRenderer>().sortingOrder = order;
                 }
                 else
                 {
-                    litttt[i].skeleton.GetComponent<MeshRenderer>().sortingOrder = tempint;
-                    tempint += 1;
+                    rolelist[i].skeleton.GetComponent<MeshRenderer>().sortingOrder = order;
+                    order += 1;
                 }
 
             }
             else
             {
-                litttt[i].skeleton.GetComponent<MeshRenderer>().sortingOrder = tempint;
-                tempint += 1;
+                rolelist[i].skeleton.GetComponent<MeshRenderer>().sortingOrder = order;
+                order += 1;
             }
         }
     }
@@ -346,23 +346,23 @@ public class BattleManager
     }
     public void CheckBattleEnd()
     {
-        bool self = true;
-        bool enemy = true;
+        bool selfalldead = true;
+        bool enemyalldead = true;
         for (int i = 0; i < herolist.Count; i++)
         {
             switch (herolist[i].teamtype)
             {
                 case TeamType.SELF:
-                    self = false;
+                    selfalldead = false;
                     break;
                 default:
-                    enemy = false;
+                    enemyalldead = false;
                     break;
             }
         }
 
 
-        if (enemy)
+        if (enemyalldead)
         {
             battleprogress = BattleProgress.WIN;
             BattlePanel.GetInstance().RefreshHp(GetFightLoseAll(true), GetFightLoseAll(false));
@@ -381,7 +381,7 @@ public class BattleManager
         }
         else
         {
-            if (self)
+            if (selfalldead)
             {
                 battleprogress = BattleProgress.LOSE;
                 BattlePanel.GetInstance().RefreshHp(GetFightLoseAll(true), GetFightLoseAll(false));
@@ -554,7 +554,7 @@ public class BattleManager
                     }
                     if (rewardcoin.count > 0)
                     {
-                        rewardcoin.count = ((int)(rewardcoin.count / 10)) * 10;
+                        rewardcoin.count = (rewardcoin.count / 10) * 10;
                     }
                     if (rewarddia.count > 0)
                     {
@@ -578,7 +578,7 @@ public class BattleManager
                     GameManager.savedata.dailytaskprogress.countryvictory++;
                     GameManager.savedata.SaveDailyTaskProgress();
                     var rewardlist2 = GameManager.savedata.CountryFightSuccess(countryFightSaveId);
-                    var processList2 = GameManager.GetInstance().ToGetReward(rewardlist2, true);
+                    GameManager.GetInstance().ToGetReward(rewardlist2, true);
                     BattleWinCountryPanel.GetInstance().Open(rewardlist2, currentAI.name, false);
                     break;
                 case BattleType.AICOUNTRYSPECIAL:
@@ -604,7 +604,7 @@ public class BattleManager
                     GameManager.savedata.dailytaskprogress.countryvictory++;
                     GameManager.savedata.SaveDailyTaskProgress();
                     var rewardlist4 = GameManager.savedata.CountryRobbedBeatBack(countryFightSaveId);
-                    var processList4 = GameManager.GetInstance().ToGetReward(rewardlist4, true);
+                    GameManager.GetInstance().ToGetReward(rewardlist4, true);
                     BattleWinCountryPanel.GetInstance().Open(rewardlist4, currentAI.name, true);
                     break;
                 default:
@@ -745,9 +745,9 @@ public class BattleManager
 
         }
 
-        //x找目标
+        //找目标
         List<Role> rolelist = new List<Role>();
-        List<Hero> herolist2 = new List<Hero>();
+        List<Hero> targetherolist = new List<Hero>();
         for (int i = 0; i < herolist.Count; i++)
         {
             if (!herolist[i].GetAllDead())
@@ -756,14 +756,14 @@ public class BattleManager
                 {
                     if (herolist[i].teamtype == Attacker.teamtype)
                     {
-                        herolist2.Add(herolist[i]);
+                        targetherolist.Add(herolist[i]);
                     }
                 }
                 else
                 {
                     if (herolist[i].teamtype != Attacker.teamtype)
                     {
-                        herolist2.Add(herolist[i]);
+                        targetherolist.Add(herolist[i]);
                     }
                 }
             }
@@ -785,20 +785,20 @@ public class BattleManager
                 }
                 break;
             case TargetType.RANGE:
-                for (int i = herolist2.Count - 1; i >= 0; i--)
+                for (int i = targetherolist.Count - 1; i >= 0; i--)
                 {
-                    float dis = Vector2.Distance(Attacker.transform.position, herolist2[i].transform.position);
-                    if (dis <= targetvalue && herolist2[i].attribute.hp > 0)
+                    float dis = Vector2.Distance(Attacker.transform.position, targetherolist[i].transform.position);
+                    if (dis <= targetvalue && targetherolist[i].attribute.hp > 0)
                     {
-                        rolelist.Add(herolist2[i]);
+                        rolelist.Add(targetherolist[i]);
                     }
 
-                    for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                    for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                     {
-                        dis = Vector2.Distance(Attacker.transform.position, herolist2[i].soldierlist[j].transform.position);
-                        if (dis <= targetvalue && herolist2[i].soldierlist[j].attribute.hp > 0)
+                        dis = Vector2.Distance(Attacker.transform.position, targetherolist[i].soldierlist[j].transform.position);
+                        if (dis <= targetvalue && targetherolist[i].soldierlist[j].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i].soldierlist[j]);
+                            rolelist.Add(targetherolist[i].soldierlist[j]);
                         }
                     }
                 }
@@ -822,71 +822,71 @@ public class BattleManager
                 break;
             case TargetType.RANDSELFTEAM:
             case TargetType.RANDENEMYTEAM:
-                while (herolist2.Count > targetvalue)
+                while (targetherolist.Count > targetvalue)
                 {
-                    herolist2.RemoveAt(UnityEngine.Random.Range(0, herolist2.Count));
+                    targetherolist.RemoveAt(UnityEngine.Random.Range(0, targetherolist.Count));
                 }
-                for (int i = 0; i < herolist2.Count; i++)
+                for (int i = 0; i < targetherolist.Count; i++)
                 {
-                    if (herolist2[i].attribute.hp > 0)
+                    if (targetherolist[i].attribute.hp > 0)
                     {
-                        rolelist.Add(herolist2[i]);
+                        rolelist.Add(targetherolist[i]);
                     }
-                    for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                    for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                     {
-                        if (herolist2[i].soldierlist[j].attribute.hp > 0)
+                        if (targetherolist[i].soldierlist[j].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i].soldierlist[j]);
+                            rolelist.Add(targetherolist[i].soldierlist[j]);
                         }
                     }
                 }
                 break;
             case TargetType.FRONTTEAM:
-                int tempint1 = 0;
-                for (int i = herolist2.Count - 1; i >= 0; i--)
+                int teamcount = 0;
+                for (int i = targetherolist.Count - 1; i >= 0; i--)
                 {
-                    if (tempint1 >= targetvalue)
+                    if (teamcount >= targetvalue)
                     {
                         break;
                     }
-                    if (herolist2[i].positionC == BattleColumn.LEFT)
+                    if (targetherolist[i].positionC == BattleColumn.LEFT)
                     {
-                        if (herolist2[i].attribute.hp > 0)
+                        if (targetherolist[i].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i]);
+                            rolelist.Add(targetherolist[i]);
                         }
 
-                        tempint1 += 1;
-                        for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                        teamcount += 1;
+                        for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                         {
-                            if (herolist2[i].soldierlist[j].attribute.hp > 0)
+                            if (targetherolist[i].soldierlist[j].attribute.hp > 0)
                             {
-                                rolelist.Add(herolist2[i].soldierlist[j]);
+                                rolelist.Add(targetherolist[i].soldierlist[j]);
                             }
                         }
                     }
                 }
                 if (rolelist.Count == 0)
                 {
-                    while (herolist2.Count > 0)
+                    while (targetherolist.Count > 0)
                     {
-                        if (tempint1 < targetvalue)
+                        if (teamcount < targetvalue)
                         {
-                            int select = UnityEngine.Random.Range(0, herolist2.Count);
-                            if (herolist2[select].attribute.hp > 0)
+                            int select = UnityEngine.Random.Range(0, targetherolist.Count);
+                            if (targetherolist[select].attribute.hp > 0)
                             {
-                                rolelist.Add(herolist2[select]);
+                                rolelist.Add(targetherolist[select]);
                             }
 
-                            tempint1 += 1;
-                            for (int j = 0; j < herolist2[select].soldierlist.Count; j++)
+                            teamcount += 1;
+                            for (int j = 0; j < targetherolist[select].soldierlist.Count; j++)
                             {
-                                if (herolist2[select].soldierlist[j].attribute.hp > 0)
+                                if (targetherolist[select].soldierlist[j].attribute.hp > 0)
                                 {
-                                    rolelist.Add(herolist2[select].soldierlist[j]);
+                                    rolelist.Add(targetherolist[select].soldierlist[j]);
                                 }
                             }
-                            herolist2.RemoveAt(select);
+                            targetherolist.RemoveAt(select);
                         }
                         else
                         {
@@ -897,51 +897,51 @@ public class BattleManager
                 }
                 break;
             case TargetType.BACKTEAM:
-                tempint1 = 0;
-                for (int i = herolist2.Count - 1; i >= 0; i--)
+                teamcount = 0;
+                for (int i = targetherolist.Count - 1; i >= 0; i--)
                 {
-                    if (tempint1 >= targetvalue)
+                    if (teamcount >= targetvalue)
                     {
                         break;
                     }
-                    if (herolist2[i].positionC == BattleColumn.MIDDLE)
+                    if (targetherolist[i].positionC == BattleColumn.MIDDLE)
                     {
-                        if (herolist2[i].attribute.hp > 0)
+                        if (targetherolist[i].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i]);
+                            rolelist.Add(targetherolist[i]);
                         }
 
-                        tempint1 += 1;
-                        for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                        teamcount += 1;
+                        for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                         {
-                            if (herolist2[i].soldierlist[j].attribute.hp > 0)
+                            if (targetherolist[i].soldierlist[j].attribute.hp > 0)
                             {
-                                rolelist.Add(herolist2[i].soldierlist[j]);
+                                rolelist.Add(targetherolist[i].soldierlist[j]);
                             }
                         }
                     }
                 }
                 if (rolelist.Count == 0)
                 {
-                    while (herolist2.Count > 0)
+                    while (targetherolist.Count > 0)
                     {
-                        if (tempint1 < targetvalue)
+                        if (teamcount < targetvalue)
                         {
-                            int select = UnityEngine.Random.Range(0, herolist2.Count);
-                            if (herolist2[select].attribute.hp > 0)
+                            int select = UnityEngine.Random.Range(0, targetherolist.Count);
+                            if (targetherolist[select].attribute.hp > 0)
                             {
-                                rolelist.Add(herolist2[select]);
+                                rolelist.Add(targetherolist[select]);
                             }
 
-                            tempint1 += 1;
-                            for (int j = 0; j < herolist2[select].soldierlist.Count; j++)
+                            teamcount += 1;
+                            for (int j = 0; j < targetherolist[select].soldierlist.Count; j++)
                             {
-                                if (herolist2[select].soldierlist[j].attribute.hp > 0)
+                                if (targetherolist[select].soldierlist[j].attribute.hp > 0)
                                 {
-                                    rolelist.Add(herolist2[select].soldierlist[j]);
+                                    rolelist.Add(targetherolist[select].soldierlist[j]);
                                 }
                             }
-                            herolist2.RemoveAt(select);
+                            targetherolist.RemoveAt(select);
                         }
                         else
                         {
@@ -952,36 +952,36 @@ public class BattleManager
                 }
                 break;
             case TargetType.ROW:
-                for (int i = herolist2.Count - 1; i >= 0; i--)
+                for (int i = targetherolist.Count - 1; i >= 0; i--)
                 {
-                    float dis = Mathf.Abs(Attacker.transform.position.y - herolist2[i].transform.position.y);
+                    float dis = Mathf.Abs(Attacker.transform.position.y - targetherolist[i].transform.position.y);
                     if (dis <= targetvalue)
                     {
-                        if (herolist2[i].attribute.hp > 0)
+                        if (targetherolist[i].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i]);
+                            rolelist.Add(targetherolist[i]);
                         }
 
-                        for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                        for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                         {
-                            if (herolist2[i].soldierlist[j].attribute.hp > 0)
+                            if (targetherolist[i].soldierlist[j].attribute.hp > 0)
                             {
-                                rolelist.Add(herolist2[i].soldierlist[j]);
+                                rolelist.Add(targetherolist[i].soldierlist[j]);
                             }
                         }
                     }
                 }
                 break;
             case TargetType.RANDENEMYHERO:
-                var copy = new List<Hero>(herolist2);
-                for (int i = herolist2.Count - 1; i >= 0; i--)
+                var copy = new List<Hero>(targetherolist);
+                for (int i = targetherolist.Count - 1; i >= 0; i--)
                 {
-                    if (herolist2[i].attribute.GetHpPercent() <= 0)
+                    if (targetherolist[i].attribute.GetHpPercent() <= 0)
                     {
-                        herolist2.RemoveAt(i);
+                        targetherolist.RemoveAt(i);
                     }
                 }
-                if (herolist2.Count == 0)
+                if (targetherolist.Count == 0)
                 {
                     for (int i = 0; i < copy.Count; i++)
                     {
@@ -996,11 +996,11 @@ public class BattleManager
                 }
                 else
                 {
-                    for (int i = 0; i < herolist2.Count; i++)
+                    for (int i = 0; i < targetherolist.Count; i++)
                     {
-                        if (herolist2[i].attribute.hp > 0)
+                        if (targetherolist[i].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i]);
+                            rolelist.Add(targetherolist[i]);
                         }
 
                     }
@@ -1026,20 +1026,20 @@ public class BattleManager
                 break;
             case TargetType.LOWHPTEAM:
 
-                herolist2.Sort(new HeroComparerRecoverHp());
-                for (int i = 0; i < herolist2.Count; i++)
+                targetherolist.Sort(new HeroComparerRecoverHp());
+                for (int i = 0; i < targetherolist.Count; i++)
                 {
                     if (i < targetvalue)
                     {
-                        if (herolist2[i].attribute.hp > 0)
+                        if (targetherolist[i].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i]);
+                            rolelist.Add(targetherolist[i]);
                         }
-                        for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                        for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                         {
-                            if (herolist2[i].soldierlist[j].attribute.hp > 0)
+                            if (targetherolist[i].soldierlist[j].attribute.hp > 0)
                             {
-                                rolelist.Add(herolist2[i].soldierlist[j]);
+                                rolelist.Add(targetherolist[i].soldierlist[j]);
                             }
                         }
 
@@ -1053,22 +1053,22 @@ public class BattleManager
 
                 break;
             case TargetType.RANDSELFTEAMBYSELF:
-                herolist2.Remove((Hero)Attacker);
-                while (herolist2.Count > targetvalue - 1)
+                targetherolist.Remove((Hero)Attacker);
+                while (targetherolist.Count > targetvalue - 1)
                 {
-                    herolist2.RemoveAt(UnityEngine.Random.Range(0, herolist2.Count));
+                    targetherolist.RemoveAt(UnityEngine.Random.Range(0, targetherolist.Count));
                 }
-                for (int i = 0; i < herolist2.Count; i++)
+                for (int i = 0; i < targetherolist.Count; i++)
                 {
-                    if (herolist2[i].attribute.hp > 0)
+                    if (targetherolist[i].attribute.hp > 0)
                     {
-                        rolelist.Add(herolist2[i]);
+                        rolelist.Add(targetherolist[i]);
                     }
-                    for (int j = 0; j < herolist2[i].soldierlist.Count; j++)
+                    for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                     {
-                        if (herolist2[i].soldierlist[j].attribute.hp > 0)
+                        if (targetherolist[i].soldierlist[j].attribute.hp > 0)
                         {
-                            rolelist.Add(herolist2[i].soldierlist[j]);
+                            rolelist.Add(targetherolist[i].soldierlist[j]);
                         }
                     }
                 }
@@ -1330,9 +1330,9 @@ public class BattleManager
         PreloadFx();
         DialogPanel.GetInstance().RefreshSpecialDialog(info.type);
     }
-    public void StartBattle(AiInfo ai, int canshu, bool isbeatback = false)
+    public void StartBattle(AiInfo ai, int saveID, bool isbeatback = false)
     {
-        countryFightSaveId = canshu;
+        countryFightSaveId = saveID;
         this.currentAI = ai;
         ClearBeforeBattle();
         battletype = BattleType.AICOUNTRY;
@@ -1387,15 +1387,15 @@ public class BattleManager
     private void PreloadFx()
     {
         //先把要用到的预加载了
-        var herolist = new List<HeroInfo>();
+        var heroinfolist = new List<HeroInfo>();
         for (int i = 0; i < GameManager.savedata.account.teamlist.Count; i++)
         {
             if (GameManager.savedata.account.teamlist[i] > 0)
             {
                 var h = GameManager.localdata.GetHeroInfo(GameManager.savedata.account.teamlist[i]);
-                if (!herolist.Contains(h))
+                if (!heroinfolist.Contains(h))
                 {
-                    herolist.Add(h);
+                    heroinfolist.Add(h);
                 }
             }
         }
@@ -1418,23 +1418,23 @@ public class BattleManager
             if (enemylist[i].id > 0)
             {
                 var h = GameManager.localdata.GetHeroInfo(enemylist[i].id);
-                if (!herolist.Contains(h))
+                if (!heroinfolist.Contains(h))
                 {
-                    herolist.Add(h);
+                    heroinfolist.Add(h);
                 }
             }
         }
-        for (int i = 0; i < herolist.Count; i++)
+        for (int i = 0; i < heroinfolist.Count; i++)
         {
-            if (herolist[i].weapon != "0")
+            if (heroinfolist[i].weapon != "0")
             {
-                var fx = (GameObject)Resources.Load("sgry/weapon/" + herolist[i].weapon);
-                var fxsj = GameObject.Instantiate(fx);
-                GameObject.Destroy(fxsj);
+                var fx = (GameObject)Resources.Load("sgry/weapon/" + heroinfolist[i].weapon);
+                var fxinstance = GameObject.Instantiate(fx);
+                GameObject.Destroy(fxinstance);
             }
-            for (int j = 0; j < herolist[i].skilllist.Count; j++)
+            for (int j = 0; j < heroinfolist[i].skilllist.Count; j++)
             {
-                var si = GameManager.localdata.GetSkillInfo(herolist[i].skilllist[j]);
+                var si = GameManager.localdata.GetSkillInfo(heroinfolist[i].skilllist[j]);
                 if (si.weapon != "0")
                 {
                     var fx = (GameObject)Resources.Load("sgry/weapon/" + si.weapon);
@@ -1442,8 +1442,8 @@ public class BattleManager
                     {
                         Debug.LogError("没有武器" + si.name);
                     }
-                    var fxsj = GameObject.Instantiate(fx);
-                    GameObject.Destroy(fxsj);
+                    var fxinstance = GameObject.Instantiate(fx);
+                    GameObject.Destroy(fxinstance);
                 }
                 if (si.hitfx != "0")
                 {
@@ -1452,8 +1452,8 @@ public class BattleManager
                     {
                         Debug.LogError("没有武器" + si.name);
                     }
-                    var fxsj = GameObject.Instantiate(fx);
-                    GameObject.Destroy(fxsj);
+                    var fxinstance = GameObject.Instantiate(fx);
+                    GameObject.Destroy(fxinstance);
                 }
             }
         }
@@ -1694,7 +1694,7 @@ public class BattleManager
         {
 
 
-            if (currentlevel == null || GameManager.savedata.NewLevelID == currentlevel.id || GameManager.GetInstance().gameType == default(GameType))
+            if (currentlevel == null || GameManager.savedata.NewLevelID == currentlevel.id || GameManager.GetInstance().gameType == GameType.Normal)
             {
                 if (DialogPanel.GetInstance().CheckTalk(DialogStep.BEFOREBATTLE, () =>
                 {
@@ -1844,16 +1844,16 @@ public class BattleManager
             {
                 if (targetlist[i].GetLeader().attribute.hp <= 0)
                 {
-                    bool add = false;
+                    bool added = false;
                     for (int j = 0; j < addBuff.Count; j++)
                     {
                         if (addBuff[j].GetLeader() == targetlist[i].GetLeader())
                         {
-                            add = true;
+                            added = true;
                             break;
                         }
                     }
-                    if (!add)
+                    if (!added)
                     {
                         addBuff.Add(targetlist[i]);
                     }
@@ -2130,7 +2130,7 @@ public class BattleManager
             Debug.LogError(n + "特效不存在");
             return null;
         }
-        GameObject go = (GameObject)GameObject.Instantiate(prefab, pos, prefab.transform.rotation);
+        GameObject go = GameObject.Instantiate(prefab, pos, prefab.transform.rotation);
         if (go.GetComponent<ParticleSystem>())
         {
             ParticleSystem fx = go.GetComponent<ParticleSystem>();
@@ -2155,7 +2155,7 @@ public class BattleManager
     public Weapon InitWeapon(string s, Vector3 pos)
     {
         var prefab = (GameObject)Resources.Load("sgry/weapon/" + s);
-        GameObject go = (GameObject)GameObject.Instantiate(prefab, pos, prefab.transform.rotation);
+        GameObject go = GameObject.Instantiate(prefab, pos, prefab.transform.rotation);
         Weapon w = go.GetComponent<Weapon>();
         weaponlist.Add(w);
         return w;
