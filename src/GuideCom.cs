@@ -38,10 +38,10 @@ public class GuideCom : GPanelBase
         closeBtn.onClick.Add(() => {
             CloseAct();
         });
-        var array = new List<TVBtnG>();
-        array.Add(UIManager.GetInstance().AddTvBtnG(continueBtn));
+        var btnlist = new List<TVBtnG>();
+        btnlist.Add(UIManager.GetInstance().AddTvBtnG(continueBtn));
         c.visible = false;
-        control.refreshButtonsTable(array, array.Count, array.Count, 0, 0, 0);
+        control.refreshButtonsTable(btnlist, btnlist.Count, btnlist.Count, 0, 0, 0);
         gcom.MakeFullScreen();
     }
     private void Continue(){
@@ -115,8 +115,8 @@ public class GuideCom : GPanelBase
         SetControllerState("c1", rolePos);
         gcom.GetChild("name").text = GameManager.localdata.GetHeroInfo(heroid).name;
 
-        GameObject _new = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("sgry/hero0" + heroid));
-        SkeletonAnimation sa = _new.transform.FindChild("skeleton").GetComponent<SkeletonAnimation>();
+        GameObject heroObj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("sgry/hero0" + heroid));
+        SkeletonAnimation sa = heroObj.transform.FindChild("skeleton").GetComponent<SkeletonAnimation>();
         sa.state.SetAnimation(0, "idle", true);
         sa.dontusetimescale = true;  
         GoWrapper gw = new GoWrapper(sa.gameObject);
@@ -129,7 +129,7 @@ public class GuideCom : GPanelBase
             gcom.GetChild("role1").asGraph.SetNativeObject( gw);
             sa.transform.localScale = new Vector3(100,100,100);
         }
-        UnityEngine.Object.Destroy(_new);
+        UnityEngine.Object.Destroy(heroObj);
         canDo = false;
         if (typer == null) {
             Debug.Log("没有typer");

@@ -29,10 +29,10 @@ public class HeroDamageUI : GPanelBase
 		else
 		{
 			gcom.GetChild("slider").asProgress.GetController("c1").selectedIndex = 1;
-			string v = "ui://Lib/" + info.icon + "-2";
-			if (FairyGUI.UIPackage.GetItemByURL(v) != null)
+			string iconurl = "ui://Lib/" + info.icon + "-2";
+			if (FairyGUI.UIPackage.GetItemByURL(iconurl) != null)
 			{
-				gcom.GetChild("n2").icon = v;
+				gcom.GetChild("n2").icon = iconurl;
 			}
 		}
 	}

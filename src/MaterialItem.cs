@@ -33,14 +33,14 @@ public class MaterialItem : GPanelBase
         counttext = c.GetChild("count");
     }
 
-    public void Refresh(MaterialSave _metiarialsave, bool simple = false)
+    public void Refresh(MaterialSave _materialsave, bool simple = false)
     {
-        materialsave = _metiarialsave;
+        materialsave = _materialsave;
         MaterialInfo info = materialsave == null ? null : materialsave.GetInfo();
         if (info == null)
         {
             Debug.Log("为什么有空的材料。");
-            SetControllerState("quality", (int)0);
+            SetControllerState("quality", (int)Quality.NULL);
         }
         else
             SetControllerState("quality", (int)info.quality);

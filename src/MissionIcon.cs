@@ -49,11 +49,11 @@ public class MissionIcon : GPanelBase
         heroiconlist.Clear();
         for (int i = 0; i < 4; i++)
         {
-            HeroIcon a = new HeroIcon();
-            a.Index = i + 1;
-            a.Init(c.GetChild("heroicon" + (i + 1)).asCom);
+            HeroIcon icon = new HeroIcon();
+            icon.Index = i + 1;
+            icon.Init(c.GetChild("heroicon" + (i + 1)).asCom);
 
-            heroiconlist.Add(a);
+            heroiconlist.Add(icon);
 
             heroiconlist[i].gcom.GetController("showName").selectedIndex = 1;
         }
@@ -118,13 +118,13 @@ public class MissionIcon : GPanelBase
 
         for (int i = 0; i < heroiconlist.Count; i++)
         {
-            HeroSave a = null;
+            HeroSave herosave = null;
             if (i < save.heroIdList.Count && save.heroIdList[i] > 0)
             {
-                a = GameManager.savedata.GetHeroSave(save.heroIdList[i]);
+                herosave = GameManager.savedata.GetHeroSave(save.heroIdList[i]);
             }
-            HeroIcon b = heroiconlist[i];
-            b.Refresh(a);
+            HeroIcon icon = heroiconlist[i];
+            icon.Refresh(herosave);
 
         }
     }
@@ -156,22 +156,22 @@ public class MissionIcon : GPanelBase
                     }
                     else if (!GuideCountry.GetInstance().guideOver)
                     {
-                        double elapseTime = needTime * 60 - ts.TotalSeconds;
-                        bar.asProgress.value = (10- elapseTime) / 10 * 100;
+                        double remainTime = needTime * 60 - ts.TotalSeconds;
+                        bar.asProgress.value = (10- remainTime) / 10 * 100;
                     }
                     else
                     {
                         bar.asProgress.value = ts.TotalSeconds / (needTime * 60) * 100;
                     }
 
-                    int a = needTime * 60 - (int)ts.TotalSeconds;
-                    int b = a / 3600;
-                    int c = (a % 3600) / 60;
-                    int d = (a % 3600) % 60;
+                    int leftseconds = needTime * 60 - (int)ts.TotalSeconds;
+                    int hours = leftseconds / 3600;
+                    int minutes = (leftseconds % 3600) / 60;
+                    int seconds = (leftseconds % 3600) % 60;
 
-                    bar.asCom.GetChild("text").text = "[color=#FFFFFF,#FFD500]" + (b < 10 ? "0" : "") + b + ":"
-                        + (c < 10 ? "0" : "") + c + ":"
-                         + (d < 10 ? "0" : "") + d + "[/color]";
+                    bar.asCom.GetChild("text").text = "[color=#FFFFFF,#FFD500]" + (hours < 10 ? "0" : "") + hours + ":"
+                        + (minutes < 10 ? "0" : "") + minutes + ":"
+                         + (seconds < 10 ? "0" : "") + seconds + "[/color]";
                 }
             }
         }

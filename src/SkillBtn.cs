@@ -28,11 +28,11 @@ public class SkillBtn : GPanelBase
     {
         if (hero)
         {
-            float percent = hero.attribute.GetHpPercent();
-            float percent2 = hero.attribute.GetSpPercent();
-            this.hpProgress.value = percent;
-            this.spProgress.value = percent2;
-            if (percent2 >= 100 && percent > 0)
+            float hppercent = hero.attribute.GetHpPercent();
+            float sppercent = hero.attribute.GetSpPercent();
+            this.hpProgress.value = hppercent;
+            this.spProgress.value = sppercent;
+            if (sppercent >= 100 && hppercent > 0)
             {
                 SetControllerState("c1", 0);
                 if (!Guide01.GetInstance().skillOver && Time.timeScale != 0)
@@ -47,7 +47,7 @@ public class SkillBtn : GPanelBase
             {
                 SetControllerState("c1", 1);
             }
-            if (percent > 0)
+            if (hppercent > 0)
             {
                 SetControllerState("c2", 0);
             }

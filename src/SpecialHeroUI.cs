@@ -109,7 +109,7 @@ public class SpecialHeroUI : GPanelBase
 
         gcom.GetTransition("t0").Play();
 
-        float[] addText = new float[2] { 0, 0 };
+        float[] addValue = new float[2] { 0, 0 };
         float[] addNum = new float[2]
             {
                 0.01f+ (GameManager.GetInstance().GetSpecialPower(specialherosave.lv, specialherosave.step) - GameManager.GetInstance().GetSpecialPower(oldLv, oldStep+(stepDown?-1:0)))/10f,
@@ -118,10 +118,10 @@ public class SpecialHeroUI : GPanelBase
 
         for (int i = 0; i < 10; i++)
         {
-            for (int y = 0; y < addText.Length; y++)
+            for (int y = 0; y < addValue.Length; y++)
             {
-                addText[y] += addNum[y];
-                addTextField[y].text = "+" + (int)addText[y];
+                addValue[y] += addNum[y];
+                addTextField[y].text = "+" + (int)addValue[y];
             }
 
             for (int j = 0; j < 4; j++)
@@ -239,13 +239,13 @@ public class SpecialHeroUI : GPanelBase
             var hero = GameObject.Instantiate( Resources.Load<GameObject>("sgry/hero0"+ heroId));
             SkeletonAnimation skeletonAnimation = hero.transform.GetComponentInChildren<SkeletonAnimation>();
             skeletonAnimation.transform.localScale = new Vector3(120, 120, 120);
-            GoWrapper enemyGO = new GoWrapper(skeletonAnimation.gameObject);
+            GoWrapper heroWrapper = new GoWrapper(skeletonAnimation.gameObject);
 
             if (gcom.GetChild("graph").displayObject != null)
             {
                 gcom.GetChild("graph").displayObject.Dispose();
             }
-            gcom.GetChild("graph").asGraph.SetNativeObject(enemyGO);
+            gcom.GetChild("graph").asGraph.SetNativeObject(heroWrapper);
             GameObject.Destroy(hero);
         }
     }

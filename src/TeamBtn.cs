@@ -8,7 +8,7 @@ public class TeamBtn : GPanelBase
 {
 	public int posid;
 	public int heroid;
-	private List<GGraph> soldiergrahlist=new List<GGraph>();
+	private List<GGraph> soldiergraphlist=new List<GGraph>();
 	public override void Init(GComponent c)
 	{
 		base.Init(c);
@@ -20,7 +20,7 @@ public class TeamBtn : GPanelBase
 		GObject[] children=c.GetChildren();
 		for(int i=0;i<children.Length;i++){
 			if(children[i].group==grps){
-				soldiergrahlist.Add(children[i].asGraph);
+				soldiergraphlist.Add(children[i].asGraph);
 			}
 		}
 	}
@@ -76,20 +76,20 @@ public class TeamBtn : GPanelBase
 			graph.asGraph.SetNativeObject(heroGoWrapper);
 			UnityEngine.Object.Destroy(heroprefab);
 			if(posid<=6){
-				for(int i=0;i<soldiergrahlist.Count;i++){
+				for(int i=0;i<soldiergraphlist.Count;i++){
 					if(i<hero.soldiercount){
-						soldiergrahlist[i].visible=true;
+						soldiergraphlist[i].visible=true;
 						GameObject soldierprefab=UnityEngine.Object.Instantiate (Resources.Load("sgry/soldier0"+hero.soldierid))as GameObject;
 						SkeletonAnimation soldierskeletonanimation=soldierprefab.transform.FindChild("skeleton").GetComponent<SkeletonAnimation>();
 						soldierskeletonanimation.transform.localScale=new Vector3(100,100,100);
 						GoWrapper soldierGoWrapper=new GoWrapper(soldierskeletonanimation.gameObject);
-						if(soldiergrahlist[i].displayObject!=null){
-							soldiergrahlist[i].displayObject.Dispose();
+						if(soldiergraphlist[i].displayObject!=null){
+							soldiergraphlist[i].displayObject.Dispose();
 						}
-						soldiergrahlist[i].SetNativeObject(soldierGoWrapper);
+						soldiergraphlist[i].SetNativeObject(soldierGoWrapper);
 						UnityEngine.Object.Destroy(soldierprefab);
 					}else{
-						soldiergrahlist[i].visible=false;
+						soldiergraphlist[i].visible=false;
 					}
 				}
 			}

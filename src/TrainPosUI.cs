@@ -18,9 +18,9 @@ public class TrainPosUI : GPanelBase
     public override void Init(GComponent c)
     {
         base.Init(c);
-        var n13 = c.GetChild("n14");
-        n13.onClick.Add(OnClick);
-        tvbtn = UIManager.GetInstance().AddTvBtnG(n13);
+        var trainBtn = c.GetChild("n14");
+        trainBtn.onClick.Add(OnClick);
+        tvbtn = UIManager.GetInstance().AddTvBtnG(trainBtn);
         timeText = c.GetChild("time").asTextField;
         var mono = c.displayObject.gameObject.AddComponent<MonoComponent>();
         mono.OnFixedUpdate = FixedUpdate;

@@ -40,9 +40,9 @@ public class TrainRole
         skeleton.state.Event += HandleEvent;
         GoWrapper goWrapper = new GoWrapper(skeleton.gameObject);
         graph.SetNativeObject(goWrapper);
-        var minoC = graph.displayObject.gameObject.AddComponent<MonoComponent>();
-        minoC.OnUpdate = Update;
-        minoC.OnFixedUpdate = FixedUpdate;
+        var mono = graph.displayObject.gameObject.AddComponent<MonoComponent>();
+        mono.OnUpdate = Update;
+        mono.OnFixedUpdate = FixedUpdate;
         if (!isHero)
         {
             switch (si.type)
@@ -58,7 +58,7 @@ public class TrainRole
                 case SoldierType.BOW:
                 case SoldierType.MAGIC:
                     gcom.position += Vector3.right * 100;
-                    minoC.StartCoroutine(AttackLogic());
+                    mono.StartCoroutine(AttackLogic());
                     break;
             }
         }
@@ -82,7 +82,7 @@ public class TrainRole
             objc.SetPivot(0.5f, 1f);
             TrainDetailPanel.GetInstance().gcom.AddChild(objc);
             var wea = Resources.Load("sgry/weapon/" + soldierinfo.weapon);
-            GameObject obj = GameObject.Instantiate((UnityEngine.Object)wea, skeleton.transform.position, (wea as GameObject).transform.rotation) as GameObject;
+            GameObject obj = GameObject.Instantiate(wea, skeleton.transform.position, (wea as GameObject).transform.rotation) as GameObject;
             obj.transform.localScale = new Vector3(100,100,100);
             Weapon w = obj.GetComponent<Weapon>();
             TrainWeapon trainWeapon = obj.AddComponent<TrainWeapon>();

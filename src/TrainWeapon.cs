@@ -66,11 +66,11 @@ public class TrainWeapon : MonoBehaviour
         fxgraph.SetPivot(0.5f, 1);
         TrainDetailPanel.GetInstance().gcom.AddChild(fxgraph);
 
-        GameObject obj = Resources.Load("sgry/fx/hitfx09") as GameObject;
-        GameObject init = GameObject.Instantiate(obj);
-        init.transform.localScale = new Vector3(100, 100, 100);
+        GameObject fxprefab = Resources.Load("sgry/fx/hitfx09") as GameObject;
+        GameObject fx = GameObject.Instantiate(fxprefab);
+        fx.transform.localScale = new Vector3(100, 100, 100);
 
-        GoWrapper go = new GoWrapper(init);
+        GoWrapper go = new GoWrapper(fx);
         fxgraph.SetNativeObject(go);
         gobj.visible = false;
         yield return new WaitForSeconds(2);

@@ -14,7 +14,7 @@ public class Typer : MonoComponent
 
     public bool finish = true;
 
-    char[] typer = null;
+    char[] chars = null;
     GTextField textField = null;
     StringBuilder builder = new StringBuilder();
     bool fast;
@@ -64,7 +64,7 @@ public class Typer : MonoComponent
 
         textField.text = string.Empty;
 
-        typer = text.ToCharArray();
+        chars = text.ToCharArray();
         TypeAni();
 
         this.finishAction = finishAction;
@@ -77,61 +77,61 @@ public class Typer : MonoComponent
             if (Time.realtimeSinceStartup - timer < speedTime)
                 return;
 
-            if (i < typer.Length)
+            if (i < chars.Length)
             {
                 if (!preStart)
                 {
-                    if (typer[i].Equals('<'))
+                    if (chars[i].Equals('<'))
                     {
-                        while (i + 1 < typer.Length && !typer[i].Equals('>'))
+                        while (i + 1 < chars.Length && !chars[i].Equals('>'))
                         {
-                            builder.Append(typer[i]);
+                            builder.Append(chars[i]);
                             i++;
                         }
-                        builder.Append(typer[i]);
+                        builder.Append(chars[i]);
                         textField.text = builder.ToString() + preString;
                         if (!fast)
                         {
-                            if (!typer[i].Equals(' '))
+                            if (!chars[i].Equals(' '))
                                 timer = Time.realtimeSinceStartup;
                         }
                         i++;
                         return;
                     }
 
-                    if (typer[i].Equals('\\'))
+                    if (chars[i].Equals('\\'))
                     {
-                        if (typer[i + 1].Equals('n'))
+                        if (chars[i + 1].Equals('n'))
                         {
                             builder.Append("\n");
                             textField.text = builder.ToString() + preString;
                             if (!fast)
                             {
-                                if (!typer[i].Equals(' '))
+                                if (!chars[i].Equals(' '))
                                     timer = Time.realtimeSinceStartup;
                             }
                             i += 2;
                         }
                         else
                         {
-                            builder.Append(typer[i]);
+                            builder.Append(chars[i]);
                             textField.text = builder.ToString() + preString;
                             if (!fast)
                             {
-                                if (!typer[i].Equals(' '))
+                                if (!chars[i].Equals(' '))
                                     timer = Time.realtimeSinceStartup;
                             }
                             i++;
                         }
                     }
-                    else if (typer[i].Equals('['))
+                    else if (chars[i].Equals('['))
                     {
-                        while (!typer[i].Equals(']') && !typer[i + 1].Equals('['))
+                        while (!chars[i].Equals(']') && !chars[i + 1].Equals('['))
                         {
-                            if (typer[i].Equals('['))
+                            if (chars[i].Equals('['))
                             {
                                 preNum++;
-                                switch (typer[i + 1])
+                                switch (chars[i + 1])
                                 {
                                     case 'b':
                                         preString += "[/b]";
@@ -150,23 +150,23 @@ public class Typer : MonoComponent
                                         break;
                                 }
                             }
-                            builder.Append(typer[i]);
+                            builder.Append(chars[i]);
                             i++;
                         }
                     }
                     else
                     {
-                        builder.Append(typer[i]);
+                        builder.Append(chars[i]);
                         textField.text = builder.ToString() + preString;
                         if (!fast)
                         {
-                            if (!typer[i].Equals(' '))
+                            if (!chars[i].Equals(' '))
                                 timer = Time.realtimeSinceStartup;
                         }
                         i++;
                     }
 
-                    if (!preString.Equals(string.Empty) && typer[i].Equals('['))
+                    if (!preString.Equals(string.Empty) && chars[i].Equals('['))
                     {
                         preStart = true;
                     }
@@ -176,9 +176,9 @@ public class Typer : MonoComponent
                     preString = string.Empty;
                     while (preNum > 0)
                     {
-                        if (typer[i].Equals(']'))
+                        if (chars[i].Equals(']'))
                             preNum--;
-                        builder.Append(typer[i]);
+                        builder.Append(chars[i]);
                         i++;
                     }
                     preStart = false;
