@@ -43,19 +43,18 @@ public class ControlUITVG : MonoBehaviour
     /// <summary>
     /// 中文：摇杆点击事件
     /// </summary>
-    static DateTime GetKeyForHandleTime = DateTime.MinValue;
-    public static bool GetKeyDownForHandleWhiteDelay(KeyCode keycode, float second)
+    static DateTime lastHandleKeyTime = DateTime.MinValue;
+    public static bool GetKeyDownForHandleWithDelay(KeyCode keycode, float second)
     {
 
 
         DateTime now = DateTime.Now;
-        DateTime lastTime = GetKeyForHandleTime;
-        double Space = now.Subtract(lastTime).TotalMilliseconds;
-        if (Space >= second * 1000)
+        double elapsedms = now.Subtract(lastHandleKeyTime).TotalMilliseconds;
+        if (elapsedms >= second * 1000)
         {
             if (GetKeyDownForHandle(keycode) == true)
             {
-                GetKeyForHandleTime = now;
+                lastHandleKeyTime = now;
                 return true;
             }
         }
@@ -247,14 +246,14 @@ public class ControlUITVG : MonoBehaviour
         }
         else
         {
-            bool b = false;
+            bool found = false;
             for (int i = IY; i >= 0; i--)
             {
                 for (int j = IX; j >= 0; j--)
                 {
                     if (j < XCount && i < YCount && (i * XC + j + 1) <= btnSize)
                     {
-                        b = true;
+                        found = true;
                         XInit = j;
                         YInit = i;
                         nowX = j;
@@ -262,10 +261,10 @@ public class ControlUITVG : MonoBehaviour
                         break;
                     }
                 }
-                if (b == true)
+                if (found == true)
                     break;
             }
-            if (b == false)
+            if (found == false)
             {
                 nowX = 0;
                 nowY = 0;
@@ -409,13 +408,13 @@ public class ControlUITVG : MonoBehaviour
             ConfirmClick = true;
         }
 
-        bool b = false;
+        bool clicked = false;
         if (ConfirmClick == false && isClickBtnUI == true)
         {
-            b = onClickBtnUI(key);
+            clicked = onClickBtnUI(key);
             ConfirmClick = true;
 
-            if (b == false)
+            if (clicked == false)
             {
                 if (key == enterKey.Back)
                 {
@@ -615,7 +614,7 @@ public class ControlUITVG : MonoBehaviour
         }
     }
 
-    public TVBtnG GetBtnBayXY(int X, int Y)
+    public TVBtnG GetBtnByXY(int X, int Y)
     {
         if (XCount < X || YCount < Y)
             return null;
@@ -715,7 +714,7 @@ public class ControlUITVG : MonoBehaviour
         }
 
 
-        bool upDown = false;
+        bool moved = false;
         //方向键
 
         if (GetKeyDownForChannel(KeyCode.UpArrow))
@@ -726,7 +725,7 @@ public class ControlUITVG : MonoBehaviour
             }
             else
             {
-                upDown = JudgeUp();
+                moved = JudgeUp();
             }
         }
         else if (GetKeyDownForChannel(KeyCode.DownArrow))
@@ -737,7 +736,7 @@ public class ControlUITVG : MonoBehaviour
             }
             else
             {
-                upDown = JudgeDown();
+                moved = JudgeDown();
             }
         }
         else if (GetKeyDownForChannel(KeyCode.LeftArrow))
@@ -748,7 +747,7 @@ public class ControlUITVG : MonoBehaviour
             }
             else
             {
-                upDown = JudgeLeft();
+                moved = JudgeLeft();
             }
         }
         else if (GetKeyDownForChannel(KeyCode.RightArrow))
@@ -759,12 +758,12 @@ public class ControlUITVG : MonoBehaviour
             }
             else
             {
-                upDown = JudgeRight();
+                moved = JudgeRight();
             }
         }
 
 
-        if ((Time.realtimeSinceStartup - timeCounting) >= TimeTrigger && !upDown)
+        if ((Time.realtimeSinceStartup - timeCounting) >= TimeTrigger && !moved)
         {
             if (GetKeyDownForHandle(KeyCode.UpArrow))
             {
@@ -774,7 +773,7 @@ public class ControlUITVG : MonoBehaviour
                 }
                 else
                 {
-                    upDown = JudgeUp();
+                    moved = JudgeUp();
                 }
             }
             else if (GetKeyDownForHandle(KeyCode.DownArrow))
@@ -785,7 +784,7 @@ public class ControlUITVG : MonoBehaviour
                 }
                 else
                 {
-                    upDown = JudgeDown();
+                    moved = JudgeDown();
                 }
             }
             else if (GetKeyDownForHandle(KeyCode.LeftArrow))
@@ -796,7 +795,7 @@ public class ControlUITVG : MonoBehaviour
                 }
                 else
                 {
-                    upDown = JudgeLeft();
+                    moved = JudgeLeft();
                 }
             }
             else if (GetKeyDownForHandle(KeyCode.RightArrow))
@@ -807,7 +806,7 @@ public class ControlUITVG : MonoBehaviour
                 }
                 else
                 {
-                    upDown = JudgeRight();
+                    moved = JudgeRight();
                 }
             }
         }
@@ -827,7 +826,7 @@ public class ControlUITVG : MonoBehaviour
         if (buttons2v != null)
             if (nowY < buttons2v.GetLength(0) && nowX < buttons2v.GetLength(1))
                 if (buttons2v[nowY, nowX])
-                    if (upDown)
+                    if (moved)
                     {
                         if (nowBtn != buttons2v[nowY, nowX])
                         {
@@ -840,7 +839,7 @@ public class ControlUITVG : MonoBehaviour
                         timeCounting = Time.realtimeSinceStartup;
                     }
 
-        if (upDown == false)
+        if (moved == false)
         {
             //Enter键
             if (GetKeyDownForChannel(KeyCode.Return) || GetKeyDownForChannel(UIControlG.DPAD_CENTER) || GetKeyDownForChannel(KeyCode.JoystickButton0))
@@ -866,26 +865,26 @@ public class ControlUITVG : MonoBehaviour
     }
     public void simulationKey(KeyCode key)
     {
-        bool upDown = false;
+        bool moved = false;
         //方向键
         if (key == KeyCode.UpArrow)
         {
-            upDown = JudgeUp();
+            moved = JudgeUp();
         }
         else if (key == KeyCode.DownArrow)
         {
-            upDown = JudgeDown();
+            moved = JudgeDown();
         }
         else if (key == KeyCode.LeftArrow)
         {
-            upDown = JudgeLeft();
+            moved = JudgeLeft();
         }
         else if (key == KeyCode.RightArrow)
         {
-            upDown = JudgeRight();
+            moved = JudgeRight();
         }
 
-        if (upDown == true)
+        if (moved == true)
         {
             if (nowBtn != buttons2v[nowY, nowX])
             {
@@ -903,16 +902,16 @@ public class ControlUITVG : MonoBehaviour
 
     bool JudgeLeft()
     {
-        bool updown = false;
+        bool moved = false;
         //buttons2v[nowY, nowX - 1]数组越界
         if (buttons2v == null || buttons2v.GetLength(1) < 1 || buttons2v.GetLength(0) < 1)
-            return updown;
+            return moved;
 
         if (nowBtn && nowBtn.AppointLeftBtn != -1 && buttons.Count >= nowBtn.AppointLeftBtn)
         {
             if (nowBtn.AppointLeftBtn == 0)
             {
-                return updown;
+                return moved;
             }
             int x = nowBtn.AppointLeftBtn % XCount;
             int y = nowBtn.AppointLeftBtn / XCount;
@@ -925,28 +924,28 @@ public class ControlUITVG : MonoBehaviour
             y--;
             if (buttons2v[y, x] && buttons2v[y, x].isActiveAndEnabled && nowBtn != buttons2v[y, x] && buttons2v[y, x].canchoose)
             {
-                updown = true;
+                moved = true;
                 nowX = x;
                 nowY = y;
-                return updown;
+                return moved;
             }
         }
         if (onlyDoAppointMove)
         {
-            return updown;
+            return moved;
         }
 
         for (int i = 1; nowX - i >= 0; i++)
         {
             if (buttons2v[nowY, nowX - i] && buttons2v[nowY, nowX - i].isActiveAndEnabled && nowBtn != buttons2v[nowY, nowX - i] && buttons2v[nowY, nowX - i].canchoose)
             {
-                updown = true;
+                moved = true;
                 nowX = nowX - i;
-                return updown;
+                return moved;
             }
         }
 
-        if (updown == false && IrregularArray)
+        if (moved == false && IrregularArray)
         {
             for (int i = 0; nowY - i >= 0; i++)
             {
@@ -959,14 +958,14 @@ public class ControlUITVG : MonoBehaviour
                     {
                         nowY = nowY - i;
                         nowX = j;
-                        updown = true;
-                        return updown;
+                        moved = true;
+                        return moved;
                     }
                 }
             }
         }
 
-        if (updown == false && leftControl != null)
+        if (moved == false && leftControl != null)
         {
             if (WillGoToControlUITVG == null)
             {
@@ -984,26 +983,26 @@ public class ControlUITVG : MonoBehaviour
                 if (buttons2v[nowY, (buttons2v.GetLength(1) - i)] && buttons2v[nowY, (buttons2v.GetLength(1) - i)].isActiveAndEnabled)
                 {
                     nowX = (buttons2v.GetLength(1) - i);
-                    updown = true;
-                    return updown;
+                    moved = true;
+                    return moved;
                 }
             }
         }
-        return updown;
+        return moved;
     }
 
     bool JudgeRight()
     {
-        bool updown = false;
+        bool moved = false;
         if (buttons2v == null || buttons2v.GetLength(1) < 1 || buttons2v.GetLength(0) < 1)
-            return updown;
+            return moved;
 
 
         if (nowBtn && nowBtn.AppointRightBtn != -1 && buttons.Count >= nowBtn.AppointRightBtn)
         {
             if (nowBtn.AppointRightBtn == 0)
             {
-                return updown;
+                return moved;
             }
             int x = nowBtn.AppointRightBtn % XCount;
             int y = nowBtn.AppointRightBtn / XCount;
@@ -1015,30 +1014,30 @@ public class ControlUITVG : MonoBehaviour
             y--;
             if (buttons2v[y, x] && buttons2v[y, x].isActiveAndEnabled && nowBtn != buttons2v[y, x] && buttons2v[y, x].canchoose)
             {
-                updown = true;
+                moved = true;
                 nowX = x;
                 nowY = y;
-                return updown;
+                return moved;
             }
         }
 
 
         if (onlyDoAppointMove)
         {
-            return updown;
+            return moved;
         }
 
         for (int i = 1; nowX + i < buttons2v.GetLength(1); i++)
         {
             if (buttons2v[nowY, nowX + i] && buttons2v[nowY, nowX + i].isActiveAndEnabled && nowBtn != buttons2v[nowY, nowX + i] && buttons2v[nowY, nowX + i].canchoose)
             {
-                updown = true;
+                moved = true;
                 nowX = nowX + i;
-                return updown;
+                return moved;
             }
         }
 
-        if (updown == false && IrregularArray)
+        if (moved == false && IrregularArray)
         {
             for (int i = 0; (nowY + i) < buttons2v.GetLength(0); i++)
             {
@@ -1051,14 +1050,14 @@ public class ControlUITVG : MonoBehaviour
                     {
                         nowY = nowY + i;
                         nowX = j;
-                        updown = true;
-                        return updown;
+                        moved = true;
+                        return moved;
                     }
                 }
             }
         }
 
-        if (updown == false && rightControl != null)
+        if (moved == false && rightControl != null)
         {
             if (WillGoToControlUITVG == null)
             {
@@ -1071,27 +1070,27 @@ public class ControlUITVG : MonoBehaviour
             if (buttons2v[nowY, 0] && buttons2v[nowY, 0].isActiveAndEnabled)
             {
                 if (nowBtn != null && nowBtn == buttons2v[nowY, 0])
-                    return updown;
-                updown = true;
+                    return moved;
+                moved = true;
                 nowX = 0;
-                return updown;
+                return moved;
             }
         }
-        return updown;
+        return moved;
     }
 
     bool JudgeUp()
     {
 
-        bool updown = false;
+        bool moved = false;
         if (buttons2v == null || buttons2v.GetLength(1) < 1 || buttons2v.GetLength(0) < 1)
-            return updown;
+            return moved;
 
         if (nowBtn && nowBtn.AppointUpBtn != -1 && buttons.Count >= nowBtn.AppointUpBtn)
         {
             if (nowBtn.AppointUpBtn == 0)
             {
-                return updown;
+                return moved;
             }
             int x = nowBtn.AppointUpBtn % XCount;
             int y = nowBtn.AppointUpBtn / XCount;
@@ -1103,17 +1102,17 @@ public class ControlUITVG : MonoBehaviour
             y--;
             if (buttons2v[y, x] && buttons2v[y, x].isActiveAndEnabled && nowBtn != buttons2v[y, x] && buttons2v[y, x].canchoose)
             {
-                updown = true;
+                moved = true;
                 nowX = x;
                 nowY = y;
-                return updown;
+                return moved;
             }
         }
 
 
         if (onlyDoAppointMove)
         {
-            return updown;
+            return moved;
         }
 
         for (int i = 1; (nowY - i) >= 0; i++)
@@ -1122,7 +1121,7 @@ public class ControlUITVG : MonoBehaviour
             {
                 if (buttons2v[nowY - i, nowX].canchoose)
                 {
-                    updown = true;
+                    moved = true;
                     nowY = nowY - i;
                     break;
                 }
@@ -1131,7 +1130,7 @@ public class ControlUITVG : MonoBehaviour
                 continue;
         }
 
-        if (!updown)
+        if (!moved)
             if (IrregularArray)
                 for (int i = 1; (nowY - i) >= 0; i++)
                 {
@@ -1141,13 +1140,13 @@ public class ControlUITVG : MonoBehaviour
                         {
                             nowY = nowY - i;
                             nowX = j;
-                            updown = true;
-                            return updown;
+                            moved = true;
+                            return moved;
                         }
                     }
                 }
 
-        if (updown == false && upControl != null)
+        if (moved == false && upControl != null)
         {
             if (WillGoToControlUITVG == null)
             {
@@ -1156,21 +1155,21 @@ public class ControlUITVG : MonoBehaviour
             return false;
         }
 
-        return updown;
+        return moved;
     }
 
     bool JudgeDown()
     {
 
-        bool updown = false;
+        bool moved = false;
         if (buttons2v == null || buttons2v.GetLength(1) < 1 || buttons2v.GetLength(0) < 1)
-            return updown;
+            return moved;
 
         if (nowBtn && nowBtn.AppointDownBtn != -1 && buttons.Count >= nowBtn.AppointDownBtn)
         {
             if (nowBtn.AppointDownBtn == 0)
             {
-                return updown;
+                return moved;
             }
             int x = nowBtn.AppointDownBtn % XCount;
             int y = nowBtn.AppointDownBtn / XCount;
@@ -1188,10 +1187,10 @@ public class ControlUITVG : MonoBehaviour
                 }
                 if (buttons2v[y, x].canchoose)
                 {
-                    updown = true;
+                    moved = true;
                     nowX = x;
                     nowY = y;
-                    return updown;
+                    return moved;
                 }
             }
         }
@@ -1199,7 +1198,7 @@ public class ControlUITVG : MonoBehaviour
 
         if (onlyDoAppointMove)
         {
-            return updown;
+            return moved;
         }
 
         for (int i = 1; (nowY + i) < buttons2v.GetLength(0); i++)
@@ -1208,7 +1207,7 @@ public class ControlUITVG : MonoBehaviour
             {
                 if (buttons2v[nowY + i, nowX].canchoose)
                 {
-                    updown = true;
+                    moved = true;
                     nowY = nowY + i;
                     break;
                 }
@@ -1217,7 +1216,7 @@ public class ControlUITVG : MonoBehaviour
                 continue;
         }
 
-        if (!updown)
+        if (!moved)
             if (IrregularArray)
                 for (int i = 1; (nowY + i) < YCount; i++)
                 {
@@ -1233,8 +1232,8 @@ public class ControlUITVG : MonoBehaviour
                             {
                                 nowY = nowY + i;
                                 nowX = j;
-                                updown = true;
-                                return updown;
+                                moved = true;
+                                return moved;
                             }
                         }
                     }
@@ -1242,12 +1241,12 @@ public class ControlUITVG : MonoBehaviour
                     {
                         nowY = nowY + i;
                         nowX = index;
-                        updown = true;
-                        return updown;
+                        moved = true;
+                        return moved;
                     }
                 }
 
-        if (updown == false && downControl != null)
+        if (moved == false && downControl != null)
         {
             if (WillGoToControlUITVG == null)
             {
@@ -1256,7 +1255,7 @@ public class ControlUITVG : MonoBehaviour
             return false;
         }
 
-        if (updown == false && nowBtn)
+        if (moved == false && nowBtn)
         {
             int more = 1;
             if (nowY + 1 < buttons2v.GetLength(0))
@@ -1264,14 +1263,14 @@ public class ControlUITVG : MonoBehaviour
                 {
                     if (buttons2v[nowY + 1, nowX - more] && buttons2v[nowY + 1, nowX - more].isActiveAndEnabled && buttons2v[nowY + 1, nowX - more].canchoose)
                     {
-                        updown = true;
+                        moved = true;
                         nowY = nowY + 1;
                         nowX = nowX - more;
-                        return updown;
+                        return moved;
                     }
                 }
         }
-        return updown;
+        return moved;
     }
 
 

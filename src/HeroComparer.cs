@@ -10,26 +10,26 @@ public class HeroComparerTrain : IComparer<HeroSave>
 
     public int Compare(HeroSave a, HeroSave b)
     {
-        int levela = GameManager.savedata.IsOnBattle(a.id);
-        int levelb = GameManager.savedata.IsOnBattle(b.id);
+        int teamposa = GameManager.savedata.IsOnBattle(a.id);
+        int teamposb = GameManager.savedata.IsOnBattle(b.id);
 
         HeroInfo heroainfo = GameManager.localdata.GetHeroInfo(a.id);
         HeroInfo herobinfo = GameManager.localdata.GetHeroInfo(b.id);
 
-        if (levela == 0 && levelb != 0)
+        if (teamposa == 0 && teamposb != 0)
         {
             return 1;
         }
 
-        if ((levela == 0 && levelb == 0) || (levela != 0 && levelb != 0))
+        if ((teamposa == 0 && teamposb == 0) || (teamposa != 0 && teamposb != 0))
         {
-            if (levela != 0)
+            if (teamposa != 0)
             {
-                if (levela > levelb)
+                if (teamposa > teamposb)
                 {
                     return 1;
                 }
-                else if (levela == levelb)
+                else if (teamposa == teamposb)
                 {
                     return 0;
                 }
@@ -39,15 +39,15 @@ public class HeroComparerTrain : IComparer<HeroSave>
                 }
             }
 
-            if (a.lv == 100 && b.lv != 100)//满级往后排
+            if (a.lv == GameManager.GetInstance().HeroMaxLevel && b.lv != GameManager.GetInstance().HeroMaxLevel)//满级往后排
             {
                 return 1;
             }
-            if (a.lv != 100 && b.lv == 100)//满级往后排
+            if (a.lv != GameManager.GetInstance().HeroMaxLevel && b.lv == GameManager.GetInstance().HeroMaxLevel)//满级往后排
             {
                 return -1;
             }
-            if (a.lv == 100 && b.lv == 100)//满级往后排
+            if (a.lv == GameManager.GetInstance().HeroMaxLevel && b.lv == GameManager.GetInstance().HeroMaxLevel)//满级往后排
             {
                 if (heroainfo.id > herobinfo.id)
                 {
@@ -124,8 +124,8 @@ public class HeroComparerTeam : IComparer<HeroSave>
             return 0;
         }
 
-        int levela = GameManager.savedata.IsOnBattle(a.id);
-        int levelb = GameManager.savedata.IsOnBattle(b.id);
+        int teamposa = GameManager.savedata.IsOnBattle(a.id);
+        int teamposb = GameManager.savedata.IsOnBattle(b.id);
         HeroInfo heroainfo = GameManager.localdata.GetHeroInfo(a.id);
         HeroInfo herobinfo = GameManager.localdata.GetHeroInfo(b.id);
 
@@ -144,20 +144,20 @@ public class HeroComparerTeam : IComparer<HeroSave>
 
         if (!inMissionA && !inMissionB)
         {
-            if (levela != 0 && levelb == 0)
+            if (teamposa != 0 && teamposb == 0)
             {
                 return 1;
             }
 
-            if ((levela == 0 && levelb == 0) || (levela != 0 && levelb != 0))
+            if ((teamposa == 0 && teamposb == 0) || (teamposa != 0 && teamposb != 0))
             {
-                if (levela != 0)
+                if (teamposa != 0)
                 {
-                    if (levela > levelb)
+                    if (teamposa > teamposb)
                     {
                         return 1;
                     }
-                    else if (levela == levelb)
+                    else if (teamposa == teamposb)
                     {
                         return 0;
                     }
@@ -218,8 +218,8 @@ public class HeroComparerTeamAlreadyHave : IComparer<HeroSave>
             return 0;
         }
 
-        int levela = GameManager.savedata.IsOnBattle(a.id);
-        int levelb = GameManager.savedata.IsOnBattle(b.id);
+        int teamposa = GameManager.savedata.IsOnBattle(a.id);
+        int teamposb = GameManager.savedata.IsOnBattle(b.id);
         HeroInfo heroainfo = GameManager.localdata.GetHeroInfo(a.id);
         HeroInfo herobinfo = GameManager.localdata.GetHeroInfo(b.id);
 
@@ -238,20 +238,20 @@ public class HeroComparerTeamAlreadyHave : IComparer<HeroSave>
 
         if (!inMissionA && !inMissionB)
         {
-            if (levela == 0 && levelb != 0)
+            if (teamposa == 0 && teamposb != 0)
             {
                 return 1;
             }
 
-            if ((levela == 0 && levelb == 0) || (levela != 0 && levelb != 0))
+            if ((teamposa == 0 && teamposb == 0) || (teamposa != 0 && teamposb != 0))
             {
-                if (levela != 0)
+                if (teamposa != 0)
                 {
-                    if (levela > levelb)
+                    if (teamposa > teamposb)
                     {
                         return 1;
                     }
-                    else if (levela == levelb)
+                    else if (teamposa == teamposb)
                     {
                         return 0;
                     }
@@ -314,21 +314,21 @@ public class HeroComparerMissionSend : IComparer<HeroSave>
             return 0;
         }
 
-        int levela = GameManager.savedata.IsOnBattle(a.id);
-        int levelb = GameManager.savedata.IsOnBattle(b.id);
+        int teamposa = GameManager.savedata.IsOnBattle(a.id);
+        int teamposb = GameManager.savedata.IsOnBattle(b.id);
         HeroInfo heroainfo = GameManager.localdata.GetHeroInfo(a.id);
         HeroInfo herobinfo = GameManager.localdata.GetHeroInfo(b.id);
 
 
-        int poweraa = GameManager.GetInstance().GetHeroAttribute(a).fightpower;
-        int powerab = GameManager.GetInstance().GetHeroAttribute(b).fightpower;
+        int powera = GameManager.GetInstance().GetHeroAttribute(a).fightpower;
+        int powerb = GameManager.GetInstance().GetHeroAttribute(b).fightpower;
 
-        if (levela != 0 && levelb == 0)
+        if (teamposa != 0 && teamposb == 0)
         {
             return 1;
         }
 
-        if ((levela == 0 && levelb == 0) || (levela != 0 && levelb != 0))
+        if ((teamposa == 0 && teamposb == 0) || (teamposa != 0 && teamposb != 0))
         {
             if (heroainfo.country != campCountry && herobinfo.country == campCountry)
             {
@@ -340,11 +340,11 @@ public class HeroComparerMissionSend : IComparer<HeroSave>
                 return -1;
             }
 
-            if (poweraa < powerab)
+            if (powera < powerb)
             {
                 return 1;
             }
-            else if (poweraa == powerab)
+            else if (powera == powerb)
             {
                 if (a.id > b.id)
                 {
