@@ -37,7 +37,7 @@ public class DpsPanel : GPanel
         rowlist.Clear();
         GComponent listcom = gcom.GetChild("list").asCom;
         List<Hero> herolist = BattleManager.GetInstance().GetDpsHeroList();
-        int top = herolist.Count > 0 ? Mathf.Max(1, (int)herolist[0].attribute.dps) : 1;
+        int top = herolist.Count > 0 ? Mathf.Max(1, herolist[0].attribute.dps) : 1;
         for (int i = 0; i < herolist.Count; i++)
         {
             Hero hero = herolist[i];
@@ -46,9 +46,9 @@ public class DpsPanel : GPanel
             rowcom.SetPosition(0, i * 90, 0);
             HeroDamageUI row = new HeroDamageUI();
             row.Init(rowcom);
-            row.Refresh(hero.info, hero.attribute.defeat, (int)hero.attribute.dps, top, hero.teamtype == TeamType.SELF, hero.attribute.star, hero.attribute.lv);
+            row.Refresh(hero.info, hero.attribute.defeat, hero.attribute.dps, top, hero.teamtype == TeamType.SELF, hero.attribute.star, hero.attribute.lv);
             rowlist.Add(row);
-            Debug.Log("伤害：" + hero.info.name + " " + (int)hero.attribute.dps);
+            Debug.Log("伤害：" + hero.info.name + " " + hero.attribute.dps);
         }
         List<TVBtnG> btns = new List<TVBtnG>();
         btns.Add(AddButton("backBtn", () => Show(false)));

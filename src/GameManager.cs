@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
     public int MaxLevelChallengeTimes = 3;
     //武将最高等级
     public int HeroMaxLevel = 100;
-    //解锁功能的关卡：[0]大能命星，[1]..., [2]加速和自动施法
+    //解锁功能的关卡：[0]大能命星，[1]国家任务的引导，[2]加速和自动施法
     public int[] UnlockLevel = new int[] { 4, 6, 3 };
     public GameType gameType;
 

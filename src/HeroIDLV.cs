@@ -39,7 +39,7 @@ public class HeroIDLV
         {
             if (specialherolist[i].star > 0)
             {
-                power += (int)GameManager.GetInstance().GetSpecialPower(specialherolist[i].lv, specialherolist[i].star);
+                power += GameManager.GetInstance().GetSpecialPower(specialherolist[i].lv, specialherolist[i].star);
             }
         }
         return power;
