@@ -44,14 +44,13 @@ public class LocalData
 	public void Init(string filename)
 	{
 		localDataPath =  Path.Combine(Application.streamingAssetsPath ,filename);    
-		WWW webVerJS;
-		webVerJS = new WWW(localDataPath);
+		WWW www = new WWW(localDataPath);
 
-		while(!webVerJS.isDone){}
-		if(webVerJS.bytes.Length > 0)
+		while(!www.isDone){}
+		if(www.bytes.Length > 0)
 		{
 			MemoryStream ms = new MemoryStream();//内存流
-			ms.Write(webVerJS.bytes,0,webVerJS.bytes.Length);
+			ms.Write(www.bytes,0,www.bytes.Length);
 			db.OpenStream("stream2",ms);
 
 			//            --1-ID,2-国家,3-品质,4-战斗类型,5-头像,6-名字,7-性别,8-生命,9-物理攻击,10-物理防御,11-法术防御,12-速度,13-每级增加血量,14-每级增加攻防,15-不同阶段生命数值万分比。
@@ -665,7 +664,7 @@ public class LocalData
 				info.id = qdata.GetInteger("ID");
 				info.rewardType = (RewardType)qdata.GetInteger("RewardType");
 				info.quality =(Quality) qdata.GetInteger("Quality");
-				if ((int)info.quality == 0) {
+				if (info.quality == Quality.NULL) {
 					info.itemID = qdata.GetInteger ("ItemID");
 				} else {
 					info.itemID = -1;
@@ -938,11 +937,11 @@ public class LocalData
 				for (int i = 0; i < 3; i++) {
 					string reward = qdata.GetString ("reward" + (i + 1));
 					if (reward != string.Empty && reward != "0") {
-						string[] reward1 = reward.Split (',');
+						string[] rewardparts = reward.Split (',');
 						Reward rdreward = new Reward ();
-						rdreward.type = (RewardType)int.Parse (reward1 [0]);
-						rdreward.id = int.Parse (reward1 [1]);
-						rdreward.count = int.Parse (reward1 [2]);
+						rdreward.type = (RewardType)int.Parse (rewardparts [0]);
+						rdreward.id = int.Parse (rewardparts [1]);
+						rdreward.count = int.Parse (rewardparts [2]);
 						info.rewardlist.Add (rdreward);
 					}
 				}
@@ -966,11 +965,11 @@ public class LocalData
 				info.note = qdata.GetString ("Note");
 				string reward = qdata.GetString ("Reward1");
 				if (reward != string.Empty && reward != "0") {
-					string[] reward1 = reward.Split (',');
+					string[] rewardparts = reward.Split (',');
 					Reward rdreward = new Reward ();
-					rdreward.type = (RewardType)int.Parse (reward1 [0]);
-					rdreward.id = int.Parse (reward1 [1]);
-					rdreward.count = int.Parse (reward1 [2]);
+					rdreward.type = (RewardType)int.Parse (rewardparts [0]);
+					rdreward.id = int.Parse (rewardparts [1]);
+					rdreward.count = int.Parse (rewardparts [2]);
 					info.rewardlist.Add (rdreward);
 				}
 					
@@ -1043,11 +1042,11 @@ public class LocalData
 				{
 					string reward = qdata.GetString("Reward" + (j+1));
 					if (reward != "0") {
-						string[] temps_red = reward.Split(',');
+						string[] temps5 = reward.Split(',');
 						Reward rewardinfo = new Reward ();
-						rewardinfo.type = (RewardType)int.Parse (temps_red [0]);
-						rewardinfo.id = int.Parse (temps_red [1]);
-						rewardinfo.count = int.Parse (temps_red [2]);
+						rewardinfo.type = (RewardType)int.Parse (temps5 [0]);
+						rewardinfo.id = int.Parse (temps5 [1]);
+						rewardinfo.count = int.Parse (temps5 [2]);
 						info.rewardList.Add (rewardinfo);
 					}
 				}
@@ -1213,8 +1212,7 @@ public class LocalData
 	public List<Reward> GetLevelReward(int id)
 	{
 		List<Reward> rewards = new List<Reward> ();
-		LevelInfo levelinfo = null;
-		levelinfo = GetLevelInfo (id);
+		LevelInfo levelinfo = GetLevelInfo (id);
 
 		for (int i = 0; i < levelinfo.rewardChanceList.Count; i++) {
 			int rewardchance = UnityEngine.Random.Range (1, 101);
@@ -1249,8 +1247,8 @@ public class LocalData
 					List<EquipInfo> equipinfolist = GameManager.localdata.GetEquipInfoListByQuality ((Quality)temp.id);
 					if (equipinfolist.Count > 0) {
 						int index = UnityEngine.Random.Range (1, equipinfolist.Count + 1);
-						EquipInfo temps = equipinfolist [index - 1];
-						temp.id = temps.id;
+						EquipInfo equipinfo = equipinfolist [index - 1];
+						temp.id = equipinfo.id;
                         rewards.Add(temp);
 					} else {
 						temp.type = RewardType.NULL;
@@ -1442,7 +1440,7 @@ public class LocalData
 		List<HeroInfo> infolist = new List<HeroInfo>();
 		for(int i = 0;i<herolist.Count;i++)
 		{
-			if (herolist[i].canuse && herolist[i].country == country && (int)herolist[i].quality > 3) {
+			if (herolist[i].canuse && herolist[i].country == country && herolist[i].quality > Quality.Blue) {
 				infolist.Add (herolist [i]);
 			}
 		}
@@ -1452,13 +1450,12 @@ public class LocalData
 	public List<DialogInfo> GetDialogInfo(int id)
 	{
 		List<DialogInfo> infolist = new List<DialogInfo> ();
-		WWW webVerJS;
-		webVerJS = new WWW(localDataPath);
-		while(!webVerJS.isDone){}
-		if(webVerJS.bytes.Length > 0)
+		WWW www = new WWW(localDataPath);
+		while(!www.isDone){}
+		if(www.bytes.Length > 0)
 		{
 			MemoryStream ms = new MemoryStream();
-			ms.Write(webVerJS.bytes,0,webVerJS.bytes.Length);
+			ms.Write(www.bytes,0,www.bytes.Length);
 			
 			db.OpenStream("stream2",ms);
 			SQLiteQuery qdata = new SQLiteQuery(db, "SELECT * FROM Dialog WHERE LevelID=" + id);
@@ -1483,13 +1480,12 @@ public class LocalData
 	public List<DialogInfo> GetRandomSpecialDialogInfo(int specialID)
 	{
 		List<List<DialogInfo>> infolist = new List<List<DialogInfo>> ();
-		WWW webVerJS;
-		webVerJS = new WWW(localDataPath);
-		while(!webVerJS.isDone){}
-		if(webVerJS.bytes.Length > 0)
+		WWW www = new WWW(localDataPath);
+		while(!www.isDone){}
+		if(www.bytes.Length > 0)
 		{
 			MemoryStream ms = new MemoryStream();
-			ms.Write(webVerJS.bytes,0,webVerJS.bytes.Length);
+			ms.Write(www.bytes,0,www.bytes.Length);
 			
 			db.OpenStream("stream2",ms);
 			int index = -1;
@@ -1523,13 +1519,12 @@ public class LocalData
 	{
 		DicInfo dicinfo = new DicInfo ();
 		
-		WWW webVerJS;
-		webVerJS = new WWW(localDataPath);
-		while(!webVerJS.isDone){}
-		if(webVerJS.bytes.Length > 0)
+		WWW www = new WWW(localDataPath);
+		while(!www.isDone){}
+		if(www.bytes.Length > 0)
 		{
 			MemoryStream ms = new MemoryStream();
-			ms.Write(webVerJS.bytes,0,webVerJS.bytes.Length);
+			ms.Write(www.bytes,0,www.bytes.Length);
 			
 			db.OpenStream("stream2",ms);
 			SQLiteQuery qdata = new SQLiteQuery(db, "SELECT * FROM Dictionary WHERE ID=" + heroID);
@@ -1558,13 +1553,12 @@ public class LocalData
 		string tip = null;
 
 
-		WWW webVerJS;
-		webVerJS = new WWW(localDataPath);
-		while(!webVerJS.isDone){}
-		if(webVerJS.bytes.Length > 0)
+		WWW www = new WWW(localDataPath);
+		while(!www.isDone){}
+		if(www.bytes.Length > 0)
 		{
 			MemoryStream ms = new MemoryStream();//内存流
-			ms.Write(webVerJS.bytes,0,webVerJS.bytes.Length);
+			ms.Write(www.bytes,0,www.bytes.Length);
 			db.OpenStream("stream2",ms);
 
 
@@ -1667,7 +1661,7 @@ public class LocalData
 		List<ChestInfo> chestlist = new List<ChestInfo> ();
 		for (int i = 0; i < chests.Count; i++) {
 			if (chests [i].quality == quality && chests [i].chestType == type) {
-				if ((int)country == 0 || chests[i].country == country) {
+				if (country == Country.All || chests[i].country == country) {
 					chestlist.Add (chests [i]);
 				}
 			}
@@ -1679,7 +1673,7 @@ public class LocalData
 	{
 		for (int i = 0; i < chests.Count; i++) {
 			if (chests [i].quality == quality && chests [i].chestType == type) {
-				if ((int)country == 0 || chests[i].country == country) {
+				if (country == Country.All || chests[i].country == country) {
 					return chests [i];
 				}
 			}
@@ -1862,18 +1856,16 @@ public class LocalData
 	{
 		List<GuideTextInfo> allguidetext = new List<GuideTextInfo> ();
 
-		WWW webVerJS;
-		webVerJS = new WWW(localDataPath);
-		while(!webVerJS.isDone){}
-		if(webVerJS.bytes.Length > 0)
+		WWW www = new WWW(localDataPath);
+		while(!www.isDone){}
+		if(www.bytes.Length > 0)
 		{
 			MemoryStream ms = new MemoryStream();//内存流
-			ms.Write(webVerJS.bytes,0,webVerJS.bytes.Length);
+			ms.Write(www.bytes,0,www.bytes.Length);
 			db.OpenStream("stream2",ms);
 
 
-			SQLiteQuery qdata = null;
-			qdata = new SQLiteQuery(db, "SELECT * FROM Guide Order By ID");
+			SQLiteQuery qdata = new SQLiteQuery(db, "SELECT * FROM Guide Order By ID");
 			while(qdata.Step())
 			{ 
 				if (qdata.GetInteger ("ID")/100 == index/100) {
