@@ -263,13 +263,13 @@ public class SpecialCity : CityBase
 		{
 			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
-				int hhh = ShowHuangjin(true, -1);
-				ShowHuangjin(false, hhh);
+				int roleindex = ShowHuangjin(true, -1);
+				ShowHuangjin(false, roleindex);
 			}
 			else
 			{
-				int hhh = ShowCaptine(false, -1);
-				ShowCaptine(true, hhh);
+				int roleindex = ShowCaptine(false, -1);
+				ShowCaptine(true, roleindex);
 			}
 
 			talk1.text = "[color=#5B3007]交出粮草！[/color]";
@@ -587,7 +587,7 @@ public class FightRecordItem : GPanelBase
 		}
 		else
 		{
-			timetext.text = (int)((int)ts.TotalMinutes / 1440) + "天前";
+			timetext.text = (int)ts.TotalMinutes / 1440 + "天前";
 		}
 
 		robText.text = GameManager.GetInstance().GetPictrue(RewardType.Coin) + "X" + save.robbedCoin

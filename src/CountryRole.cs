@@ -81,8 +81,8 @@ public class CountryRole
                 MoveToTarget();
                 if (counting >= targetcounting)
                 {
-                    int i = UnityEngine.Random.Range(0, 100);
-                    if (i < 30)
+                    int roll = UnityEngine.Random.Range(0, 100);
+                    if (roll < 30)
                     {
                         counting = 0;
                         Vector3 newpos = new Vector3(Random.Range(-200, 200), 0, 0);

@@ -53,8 +53,8 @@ public class MainHero {
     type              = MainHeroType.STAND;
   }
 
-  public void Init(GameObject obj, Vector3 scale, Vector3 pos,int targetx,int orderindex,MainHeroType mht,int ai) {
-    actionid = ai;
+  public void Init(GameObject obj, Vector3 scale, Vector3 pos,int targetx,int orderindex,MainHeroType mht,int actionindex) {
+    actionid = actionindex;
     var g = new GGraph();
     g.SetSize(60,100);
     g.SetPivot(0.5f,1);
@@ -125,7 +125,7 @@ public class MainHero {
 
   private void Update() {
     //在第一种模式中，跟随骨骼绑定父级
-    if (this.talkCom != null&&(bool)this.talkCom.displayObject.gameObject) {
+    if (this.talkCom != null&&this.talkCom.displayObject.gameObject) {
       talkCom.position = UIControlG.GetInstance().UIToUIPoint(skeleton.transform.FindChild("hp").position, MainMenu.GetInstance().gcom);
     }
 

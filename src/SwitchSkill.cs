@@ -24,18 +24,18 @@ public class SwitchSkill {
     //检查技能触发条件，满足则激活技能
     public void Check(int value)
     {
-        bool flag = false;
+        bool triggered = false;
         switch(skillinfo.usetype)
         {
             case UseType.SELFHPLOW:
             case UseType.TARGETHPLOW:
-                flag = (value < skillinfo.usevalue);
+                triggered = (value < skillinfo.usevalue);
                 break;
             case UseType.TARGETHPHIGH:
-                flag = (value >= skillinfo.usevalue);
+                triggered = (value >= skillinfo.usevalue);
                 break;
         }
-        if(flag)
+        if(triggered)
         {
             if (!Active)
             {

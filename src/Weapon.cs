@@ -252,7 +252,7 @@ public class Weapon : MonoBehaviour
     private void CurveUpdate()
     {
         Gravity.y = g * (dTime += Time.fixedDeltaTime);//重力
-        Vector3 position = Vector3.zero;
+        Vector3 step = Vector3.zero;
 
         switch (type)
         {
@@ -267,20 +267,20 @@ public class Weapon : MonoBehaviour
                 }
 
                 speedX = (targetpos.x - transform.position.x) / (time - dTime);
-                position = (new Vector3(speedX, speedY, 0) + Gravity) * Time.fixedDeltaTime;
+                step = (new Vector3(speedX, speedY, 0) + Gravity) * Time.fixedDeltaTime;
                 break;
             }
 
             default:
             {
-                position = speed * Time.fixedDeltaTime + Gravity * Time.fixedDeltaTime;
+                step = speed * Time.fixedDeltaTime + Gravity * Time.fixedDeltaTime;
                 break;
             }
         }
 
         if (targetrole != null)
         {
-            if (position.x > 0)
+            if (step.x > 0)
             {
                 if (targetrole.transform.position.x <= transform.position.x)
                 {
@@ -303,10 +303,10 @@ public class Weapon : MonoBehaviour
 
     
 
-        transform.position += position;
-        transform.rotation = Quaternion.LookRotation(transform.forward, position);
+        transform.position += step;
+        transform.rotation = Quaternion.LookRotation(transform.forward, step);
 
-        if (Vector2.Distance(transform.position, targetpos) <= 0.1f || (transform.position.y - targetpos.y < -0.2f && position.y <= 0))
+        if (Vector2.Distance(transform.position, targetpos) <= 0.1f || (transform.position.y - targetpos.y < -0.2f && step.y <= 0))
         {
             Attack();
             Dispose();
@@ -340,8 +340,8 @@ public class Weapon : MonoBehaviour
             SetOrderAct(Mathf.CeilToInt((transform.position.y - 50) * -4) + 6);
         }
 
-        Vector3 discomtance = (targetpos - transform.position).normalized * lineSpeed;
-        transform.position += discomtance;
+        Vector3 step = (targetpos - transform.position).normalized * lineSpeed;
+        transform.position += step;
 
         if (Vector2.Distance(transform.position, targetpos) <= 0.2f)
         {
@@ -372,7 +372,7 @@ public class Weapon : MonoBehaviour
                 {
                     if (skill != null)
                     {
-                        (battleManager as  BattleManager).SkillAttack(truattacker, skill, targetrolelist);
+                        battleManager.SkillAttack(truattacker, skill, targetrolelist);
                     }
                     else
                     {
@@ -382,7 +382,7 @@ public class Weapon : MonoBehaviour
                 break;
             case WeaponType.STONE:
                 {
-                    List<Role> list = (battleManager as BattleManager).GetRangeTarget(transform.position, truattacker, 0.5f);
+                    List<Role> list = battleManager.GetRangeTarget(transform.position, truattacker, 0.5f);
 
                     for (int i = 0; i < list.Count; i++)
                     {
@@ -402,7 +402,7 @@ public class Weapon : MonoBehaviour
             {
               if (skill != null)
               {
-                (battleManager as BattleManager).SkillAttack(truattacker, skill, targetrolelist);
+                battleManager.SkillAttack(truattacker, skill, targetrolelist);
               }
 
               break;
@@ -416,7 +416,7 @@ public class Weapon : MonoBehaviour
 
         if (destroyFx != string.Empty)
         {
-            (battleManager as BattleManager).InitFx(destroyFx, transform.position, 1000);
+            battleManager.InitFx(destroyFx, transform.position, 1000);
         }
     }
 
@@ -424,7 +424,7 @@ public class Weapon : MonoBehaviour
     {
         canMove = false;
         BattleManager battleManager = BattleManager.GetInstance();
-        (battleManager as BattleManager).weaponlist.Remove(this);
+        battleManager.weaponlist.Remove(this);
 
       if (type == WeaponType.BOW || type == WeaponType.BOW2)
       {
