@@ -8,7 +8,7 @@ public class Hero : Role
     /// <summary>
     /// 目标是英雄的数量
     /// </summary>
-    public int GetTargetCount;
+    public int targetherocount;
 
 
     public List<Hero> attackmeherolist = new List<Hero>();
@@ -149,7 +149,7 @@ public class Hero : Role
 
     public override void CheckAddSp()
     {
-        if (GetTargetCount > 0 && attribute.hp > 0)
+        if (targetherocount > 0 && attribute.hp > 0)
         {
             base.CheckAddSp();
             if (spCounting >= 0)
@@ -337,7 +337,7 @@ public class Hero : Role
             result = this;
         }
 
-        if (enemy.IsHero() && ((Hero)enemy).info.fighttype != FightType.CLOSE && ((Hero)enemy).GetTargetCount == 1)
+        if (enemy.IsHero() && ((Hero)enemy).info.fighttype != FightType.CLOSE && ((Hero)enemy).targetherocount == 1)
         {
             if (soldierlist.Count >= info.soldiercount)
             {
@@ -371,11 +371,11 @@ public class Hero : Role
         for (int i = 0; i < info.soldiercount; i++)
         {
             GameObject obj = Resources.Load("sgry/soldier0"+info.soldierid) as GameObject;
-            GameObject cover = GameObject.Instantiate(obj);
+            GameObject soldierobj = GameObject.Instantiate(obj);
             num++;
-            Soldier s = cover.AddComponent<Soldier>();
+            Soldier s = soldierobj.AddComponent<Soldier>();
             s.teamtype = teamtype;
-            s.Init(num, info.soldierid, attribute.hp, attribute.att / 5, attribute.def / 5, attribute.def2 / 5, attribute.speed * 1f, this);
+            s.Init(num, info.soldierid, attribute.hp, attribute.att / 5, attribute.def / 5, attribute.def2 / 5, attribute.speed, this);
             soldierlist.Add(s);
         }
     }
@@ -507,12 +507,12 @@ public class Hero : Role
                                 }
                             }
                         }
-                        bool posby = false;
+                        bool attackinplace = false;
                         if (InPositon && target && target.InPositon == false)
                         {
                             if (cdCounting >= attribute.GetAttCD())
                             {
-                                posby = true;
+                                attackinplace = true;
                             }
                         }
                         
@@ -520,7 +520,7 @@ public class Hero : Role
                         {
                             case FightType.BOW:
                             case FightType.FAR2:
-                                if (posby || MoveToTarget(target.transform.position, 0.0f))
+                                if (attackinplace || MoveToTarget(target.transform.position, 0.0f))
                                 {
                                     FaceToTarget();
                                     if (TargetIsClose())
@@ -534,33 +534,33 @@ public class Hero : Role
                                 }
                                 break;
                             case FightType.MAGIC:
-                                if (posby || MoveToTarget(target.transform.position, 0.0f))
+                                if (attackinplace || MoveToTarget(target.transform.position, 0.0f))
                                 {
                                     FaceToTarget();
                                     CheckAttack(attanim);
                                 }
                                 break;
                             case FightType.CLOSE:
-                                bool isable = false;
-                                bool isleader = target.GetLeader().targetHero == this;
-                                if (target.target != this && !isleader)
+                                bool arrived = false;
+                                bool leadertargetsme = target.GetLeader().targetHero == this;
+                                if (target.target != this && !leadertargetsme)
                                 {
                                     if (target.GetLeader().HasHeroAttackMe() <= 1 && IsNearTarget(target.transform.position, 0.0f) == true)
                                     {
-                                        isable = MoveToTarget(target.GetCloseNearPos(this), 0.2f);
+                                        arrived = MoveToTarget(target.GetCloseNearPos(this), 0.2f);
                                     }
                                     else
                                     {
-                                        isable = MoveToTarget(target.GetClosePos(this), 0.2f);
+                                        arrived = MoveToTarget(target.GetClosePos(this), 0.2f);
                                     }
                                     
                                 }
                                 else
                                 {
-                                    isable = MoveToTarget(target.GetCloseNearPos(this), 0.2f);
+                                    arrived = MoveToTarget(target.GetCloseNearPos(this), 0.2f);
                                 }
 
-                                if (isable)
+                                if (arrived)
                                 {
                                     FaceToTarget();
                                     CheckAttack(attanim);
@@ -607,7 +607,7 @@ public class Hero : Role
     private void FindTargetHero()
     {
         fighting = false;
-        targetHero = BattleManager.GetInstance().GetTargetHero(this , GetTargetCount == 0);
+        targetHero = BattleManager.GetInstance().GetTargetHero(this , targetherocount == 0);
         if (targetHero)
         {
             checkFirstDis = GetFirstDis();
@@ -622,7 +622,7 @@ public class Hero : Role
                 targetHero.WillAttackMe(this);
             }
             SetTargetDis(checkFirstDis); //设置英雄开始前进的距离
-            GetTargetCount ++;
+            targetherocount ++;
         }
     }
 
@@ -663,8 +663,7 @@ public class Hero : Role
                 case UseType.STARTBATTLE:
                     if (attribute.skillist[i].targetype == TargetType.SAMECOUNTRYHERO)
                     {
-                        int num = BattleManager.GetInstance().GetSameCountryList(this).Count;
-                        if (num > 0)
+                        if (BattleManager.GetInstance().GetSameCountryList(this).Count > 0)
                         {
                             return true;
                         }
@@ -678,8 +677,7 @@ public class Hero : Role
                         return true;
                     }
                 case UseType.SAMECOUNTRY:
-                    int num2 = BattleManager.GetInstance().GetSameCountryList(this).Count;
-                    return num2 > 0;
+                    return BattleManager.GetInstance().GetSameCountryList(this).Count > 0;
             }
         }
 
@@ -864,21 +862,20 @@ public class Hero : Role
                         {
                             break;
                         }
-                        bool ispoc = false;
+                        bool canuse = false;
                         if (attribute.skillist[i].targetype == TargetType.SAMECOUNTRYHERO)
                         {
-                            int num = BattleManager.GetInstance().GetSameCountryList(this).Count;
-                            if (num > 0)
+                            if (BattleManager.GetInstance().GetSameCountryList(this).Count > 0)
                             {
-                                ispoc = true;
+                                canuse = true;
                             }
                         }
                         else
                         {
-                            ispoc = true;
+                            canuse = true;
                         }
 
-                        if (ispoc)
+                        if (canuse)
                         {
                             BattlePanel.GetInstance().UseSkill2(this, attribute.skillist[i]);
                             if (useanim)
@@ -897,13 +894,13 @@ public class Hero : Role
                     return true;
                 case UseType.SAMECOUNTRY:
                     //只需要考虑所有英雄同国家的英雄加成即可
-                    int num2 = BattleManager.GetInstance().GetSameCountryList(this).Count;
-                    if (num2 > 0)
+                    int samecountrycount = BattleManager.GetInstance().GetSameCountryList(this).Count;
+                    if (samecountrycount > 0)
                     {
                         SkillInfo skillinfo = new SkillInfo(attribute.skillist[i]);
                         if (skillinfo.targetype == TargetType.SELFHERO || skillinfo.targetype == TargetType.SELFTEAM)
                         {
-                            skillinfo.buffvalue = skillinfo.buffvalue*num2;
+                            skillinfo.buffvalue = skillinfo.buffvalue*samecountrycount;
                         }
 
                         BattlePanel.GetInstance().UseSkill2(this, skillinfo);
@@ -931,7 +928,7 @@ public class Hero : Role
     public override void SkillAttack(SkillInfo skill)
     {
         base.SkillAttack(skill);
-        int addtargetcounnt = 0;
+        int addtargetcount = 0;
         for (int i = 0; i < attribute.targetskillList.Count; i++)
         {
             if (attribute.targetskillList[i].targetvalue == skill.id)
@@ -939,14 +936,14 @@ public class Hero : Role
                 switch (attribute.targetskillList[i].bufftype)
                 {
                     case BuffType.MORETARGER:
-                        addtargetcounnt += attribute.targetskillList[i].buffvalue;
+                        addtargetcount += attribute.targetskillList[i].buffvalue;
                         break;
                 }
                 break;
             }
         }
         List<Role> list = BattleManager.GetInstance().GetTarget(this, skill.damagetype, skill.targetype,
-            skill.targetvalue + addtargetcounnt);
+            skill.targetvalue + addtargetcount);
         if (skill.weapon != "0")
         {
             GameObject obj = Resources.Load("sgry/weapon/" + skill.weapon) as GameObject;
@@ -969,65 +966,65 @@ public class Hero : Role
                     }
                     break;
                 case WeaponType.BIGBALL:
-                    Weapon w2 = BattleManager.GetInstance().InitWeapon(skill.weapon, pianyi);
-                    w2.Init(null, list, this, skill);
+                    Weapon bigballweapon = BattleManager.GetInstance().InitWeapon(skill.weapon, pianyi);
+                    bigballweapon.Init(null, list, this, skill);
                     break;
                 case WeaponType.STRAIGHT: //无施放效果 全图有攻击效果
-                    Weapon w3 = BattleManager.GetInstance().InitWeapon(skill.weapon, pianyi);
-                    w3.Init(null, null, this, skill);
+                    Weapon straightweapon = BattleManager.GetInstance().InitWeapon(skill.weapon, pianyi);
+                    straightweapon.Init(null, null, this, skill);
                     break;
                 case WeaponType.TIMEBIG: //回合效果总和
-                    List<Hero> list2 = new List<Hero>();
+                    List<Hero> targetherolist = new List<Hero>();
                     for (int i = 0; i < list.Count; i++)
                     {
                         if (list[i].IsHero())
                         {
-                            if (list2.Contains((Hero) list[i]) == false)
+                            if (targetherolist.Contains((Hero) list[i]) == false)
                             {
-                                list2.Add((Hero) list[i]);
+                                targetherolist.Add((Hero) list[i]);
                             }
                         }
                         else
                         {
-                            if (list2.Contains(list[i].GetLeader()) == false)
+                            if (targetherolist.Contains(list[i].GetLeader()) == false)
                             {
-                                list2.Add(list[i].GetLeader());
+                                targetherolist.Add(list[i].GetLeader());
                             }
                         }
                     }
-                    for (int i = 0; i < list2.Count; i++)
+                    for (int i = 0; i < targetherolist.Count; i++)
                     {
-                        List<Role> alist = new List<Role>();
-                        alist.Add(list2[i]);
+                        List<Role> grouplist = new List<Role>();
+                        grouplist.Add(targetherolist[i]);
 
-                        for (int j = 0; j < list2[i].soldierlist.Count; j++)
+                        for (int j = 0; j < targetherolist[i].soldierlist.Count; j++)
                         {
-                            alist.Add(list2[i].soldierlist[j]);
+                            grouplist.Add(targetherolist[i].soldierlist[j]);
                         }
 
-                        Vector3 yy = list2[i].transform.position;
-                        if (list2[i].attribute.hp <= 0)
+                        Vector3 weaponpos = targetherolist[i].transform.position;
+                        if (targetherolist[i].attribute.hp <= 0)
                         {
-                            yy = list2[i].soldierlist[0].transform.position;
+                            weaponpos = targetherolist[i].soldierlist[0].transform.position;
                         }
-                        Weapon w4 =
-                            BattleManager.GetInstance().InitWeapon(skill.weapon, yy);
-                        w4.Init(null, alist, this, skill);
+                        Weapon w =
+                            BattleManager.GetInstance().InitWeapon(skill.weapon, weaponpos);
+                        w.Init(null, grouplist, this, skill);
                     }
                     break;
                 case WeaponType.TIME:
                     for (int i = 0; i < list.Count; i++)
                     {
-                        Weapon w5 = BattleManager.GetInstance().InitWeapon(skill.weapon, list[i].transform.position);
-                        w5.Init(list[i], null, this, skill);
-                        w5.transform.parent = list[i].transform; //父类追随
+                        Weapon w = BattleManager.GetInstance().InitWeapon(skill.weapon, list[i].transform.position);
+                        w.Init(list[i], null, this, skill);
+                        w.transform.parent = list[i].transform; //父类追随
                     }
                     break;
                 default:
                     for (int i = 0; i < list.Count; i++)
                     {
-                        Weapon w7 = BattleManager.GetInstance().InitWeapon(skill.weapon, pianyi);
-                        w7.Init(list[i], null, this, skill);
+                        Weapon w = BattleManager.GetInstance().InitWeapon(skill.weapon, pianyi);
+                        w.Init(list[i], null, this, skill);
                     }
                     break;
             }
@@ -1131,16 +1128,16 @@ public class Hero : Role
         //按照距离排序
         for (int i = 0; i < attackmeherolist.Count - attackmeherolist.Count % 2; i += 2)
         {
-            Hero me = attackmeherolist[i];
-            Hero not = attackmeherolist[i + 1];
-            float height1 = Mathf.Abs(transform.position.y - me.transform.position.y);
-            float height2 = Mathf.Abs(transform.position.y - not.transform.position.y);
+            Hero first = attackmeherolist[i];
+            Hero second = attackmeherolist[i + 1];
+            float height1 = Mathf.Abs(transform.position.y - first.transform.position.y);
+            float height2 = Mathf.Abs(transform.position.y - second.transform.position.y);
             if (
-                Vector3.Distance(transform.position, me.transform.position) + height1 >
-                Vector3.Distance(transform.position, not.transform.position) + height2)
+                Vector3.Distance(transform.position, first.transform.position) + height1 >
+                Vector3.Distance(transform.position, second.transform.position) + height2)
             {
-                attackmeherolist[i] = not;
-                attackmeherolist[i + 1] = me;
+                attackmeherolist[i] = second;
+                attackmeherolist[i + 1] = first;
             }
         }
     }
@@ -1160,15 +1157,15 @@ public class Hero : Role
 
     public override Vector3 GetClosePos(Role h)
     {
-        bool isy = false;
+        bool oddindex = false;
         if (attackmeherolist.IndexOf(h.GetLeader())%2 != 0)
         {
-            isy = true;
+            oddindex = true;
         }
 
         if (teamtype != TeamType.SELF)
         {
-            if (isy)
+            if (oddindex)
             {
                 return transform.position + Vector3.right * 1f;
             }
@@ -1179,7 +1176,7 @@ public class Hero : Role
         }
         else
         {
-            if (isy)
+            if (oddindex)
             {
                 return transform.position + Vector3.left * 1f;
             }
@@ -1216,7 +1213,7 @@ public class Hero : Role
             case FightType.MAGIC:
                 if (this.positionC == BattleColumn.MIDDLE)
                 {
-                    if (GetTargetCount > 0)
+                    if (targetherocount > 0)
                     {
                         return 6f;
                     }
@@ -1242,7 +1239,7 @@ public class Hero : Role
             case FightType.MAGIC:
                 if (this.positionC == BattleColumn.MIDDLE)
                 {
-                    if (GetTargetCount > 0)
+                    if (targetherocount > 0)
                     {
                         return 6f;
                     }

@@ -206,33 +206,33 @@ public class Role : MonoBehaviour
         {
             return;
         }
-        float hurt = attacker.attribute.GetAtt();
+        float heal = attacker.attribute.GetAtt();
         if (skill == null)
         {
 
         }
         else
         {
-            hurt = hurt * skill.damagevalue * 0.01f;
+            heal = heal * skill.damagevalue * 0.01f;
         }
-        hurt *= 1 + attribute.RecoverPer * 0.01f;
+        heal *= 1 + attribute.RecoverPer * 0.01f;
         if (skill != null && skill.hitfx != "0")
         {
             BattleManager.GetInstance().InitFx(skill.hitfx, transform.position, this.skeleton.GetComponent<MeshRenderer>().sortingOrder + 1);
         }
-        attribute.hp += (int)hurt;
+        attribute.hp += (int)heal;
         if (attribute.hp >= attribute.maxhp)
         {
-            hurt = (int)hurt - (attribute.hp - attribute.maxhp);
+            heal = (int)heal - (attribute.hp - attribute.maxhp);
             attribute.hp = attribute.maxhp;
         }
         if (hpslider != null)
         {
             hpslider.value = attribute.GetHpPercent();
         }
-        if (BattleManager.GetInstance().battletype != BattleType.GUIDE && (int)hurt > 0)
+        if (BattleManager.GetInstance().battletype != BattleType.GUIDE && (int)heal > 0)
         {
-            BattlePanel.GetInstance().InitDamge((int)hurt, transform.FindChild("hp").position, DamageType.RECOVER);
+            BattlePanel.GetInstance().InitDamge((int)heal, transform.FindChild("hp").position, DamageType.RECOVER);
         }
     }
 	
@@ -449,8 +449,7 @@ public class Role : MonoBehaviour
         bool realdead = true;
         for (int i = attribute.skillist.Count - 1; i >= 1; i--)
         {
-            UseType temptype = attribute.skillist[i].usetype;
-            switch (temptype)
+            switch (attribute.skillist[i].usetype)
             {
                 case UseType.DEAD:
                     BattlePanel.GetInstance().UseSkill2(this, attribute.skillist[i]);
@@ -739,8 +738,7 @@ public class Role : MonoBehaviour
     }
     public float getAnimationLength(string n)
     {
-        Spine.Animation a = skeleton.skeleton.data.FindAnimation(n);
-        return a.duration;
+        return skeleton.skeleton.data.FindAnimation(n).duration;
     }
 
     public void SetAniamtion(string n, bool r,bool l)

@@ -222,7 +222,7 @@ public class Soldier : Role
     }
 	public void CheckChangeTarget()
 	{
-		if (leader.targetHero && (!leader.IsUsingSkill() || leader.GetTargetCount > 1 || leader.fighting))
+		if (leader.targetHero && (!leader.IsUsingSkill() || leader.targetherocount > 1 || leader.fighting))
 		{
 			target = leader.GetSelfTarget(this);
 			if (target)
